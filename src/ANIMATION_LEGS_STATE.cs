@@ -1,0 +1,7 @@
+[System.Serializable]
+public enum ANIMATION_LEGS_STATE
+{
+	DEFAULT,
+	RUN,
+	STAY,
+}

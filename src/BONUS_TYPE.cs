@@ -1,0 +1,8 @@
+[System.Serializable]
+public enum BONUS_TYPE
+{
+	DEFAULT,
+	LIFE,
+	ARMOR,
+	BOOST,
+}

@@ -1,0 +1,8 @@
+[System.Serializable]
+public enum DIFF
+{
+	DEFAULT,
+	EASY,
+	MEDIUM,
+	HARD,
+}

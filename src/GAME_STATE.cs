@@ -1,0 +1,14 @@
+[System.Serializable]
+public enum GAME_STATE
+{
+	DEFAULT,
+	MENU,
+	DIFFICULTY,
+	GAME,
+	PAUSE,
+	GAME_OVER,
+	OPTIONS,
+	TUTORIAL,
+	CREDITS,
+	EXIT,
+}

@@ -1,0 +1,7 @@
+[System.Serializable]
+public enum MAKE_DAMAGE_RESULT
+{
+	DEFAULT,
+	INJURED,
+	KILLED,
+}

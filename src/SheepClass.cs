@@ -1,0 +1,582 @@
+[System.Serializable]
+public class SheepClass : UnityEngine.MonoBehaviour
+{
+	public static SheepClass[] allSheeps;
+	private static SheepClass _playerSheep;
+	private static int _aliveSheepCount;
+	public static GUIJoystickClass joystick;
+	public static GUIButtonClass fireButton;
+	private static UnityEngine.Transform cameraTransform;
+	public SheepAnimClass anim;
+	public UnityEngine.AudioClip deathClip;
+	public UnityEngine.AudioClip halfDeathClip;
+	public BombClass takenBomb;
+	public int life;
+	private bool isDead;
+	private float deadTime;
+	private UnityEngine.CharacterController character;
+	private UnityEngine.Vector3 velocity;
+	private float changeDirDelay;
+	public int points;
+	public int kills;
+	public bool isWounded;
+	private bool isDown;
+	private float sitDownTime;
+	private float standUpTime;
+	private float canThrowTime;
+	private bool armorFlag;
+	private float boostTime;
+	public UnityEngine.GameObject sight;
+	private bool _dih;
+	public BombClass _bombThatCanTake;
+	private int _takeBonusCount;
+
+	public SheepClass() : base()
+	{
+	}
+
+	public static SheepClass GetPlayerSheep()
+	{
+		return _playerSheep;
+	}
+
+	public static UnityEngine.Transform GetPlayerSheepTransform()
+	{
+		return (_playerSheep ? _playerSheep.transform : null);
+	}
+
+	public static void DestroyAll()
+	{
+		if (allSheeps != null) {
+			int i = 0;
+			SheepClass[] sheeps = allSheeps;
+			int count = ((System.Array)sheeps).Length;
+			for (; i < count; ++i) {
+				if ((bool)(UnityEngine.Object)sheeps[i])
+					UnityEngine.Object.Destroy(sheeps[i].gameObject);
+			}
+			allSheeps = null;
+		}
+	}
+
+	public static void Reset(int sheepCount)
+	{
+		DestroyAll();
+		allSheeps = new SheepClass[sheepCount];
+		int i = 0;
+		SheepClass sheep;
+		float angle;
+		for (; i < (sheepCount - 1); ++i) {
+			sheep = (SheepClass)Prefabs.CreateFromPrefab(PREFAB_TYPE.SHEEP);
+			sheep.transform.parent = GameLogic.GetTransform();
+			angle = (((i * 2f) / (sheepCount - 1)) * 3.1415927f);
+			sheep.transform.position = new UnityEngine.Vector3((float)UnityEngine.Mathf.Round((5 * UnityEngine.Mathf.Sin(angle))), CONST.sheepPosY, (float)UnityEngine.Mathf.Round((5 * UnityEngine.Mathf.Cos(angle))));
+			sheep.Reset();
+			allSheeps[i] = sheep;
+		}
+		_playerSheep = (SheepClass)Prefabs.CreateFromPrefab(PREFAB_TYPE.SHEEP);
+		_playerSheep.transform.parent = GameLogic.GetTransform();
+		_playerSheep.transform.position = new UnityEngine.Vector3((float)0, CONST.sheepPosY, (float)0);
+		_playerSheep.transform.Find("sheep_skin").renderer.material.mainTexture = Textures.Get(TEXTURE_TYPE.SHEEP_PLAYER);
+		UnityEngine.GameObject sightObject = (UnityEngine.GameObject)Prefabs.CreateFromPrefab(PREFAB_TYPE.SIGHT);
+		sightObject.transform.parent = _playerSheep.transform;
+		sightObject.transform.localPosition = new UnityEngine.Vector3((float)0, 0.03f, 1.2f);
+		sightObject.transform.localScale = new UnityEngine.Vector3(0.5f, 0.5f, 0.5f);
+		_playerSheep.sight = sightObject;
+		_playerSheep.Reset();
+		allSheeps[i] = _playerSheep;
+		_aliveSheepCount = sheepCount;
+	}
+
+	public virtual int GetPoints()
+	{
+		return points;
+	}
+
+	public virtual bool IsInArmor()
+	{
+		return armorFlag;
+	}
+
+	public virtual int GetLife()
+	{
+		return UnityEngine.Mathf.Max(0, life);
+	}
+
+	public virtual bool IsAlive()
+	{
+		return !isDead;
+	}
+
+	private static UnityEngine.Vector3 RandomVector()
+	{
+		float angle = (UnityEngine.Random.value * 3.1415927f * 2);
+		return new UnityEngine.Vector3(UnityEngine.Mathf.Sin(angle), (float)0, UnityEngine.Mathf.Cos(angle));
+	}
+
+	public virtual void Reset()
+	{
+		velocity = RandomVector();
+		life = CONST.initLife;
+		isDead = false;
+		points = 0;
+		kills = 0;
+		isWounded = false;
+		_takeBonusCount = 0;
+		armorFlag = false;
+		boostTime = 0;
+		StartCoroutine_Auto(SetBombCanTake());
+	}
+
+	public virtual void Start()
+	{
+		this.Reset();
+		character = ((UnityEngine.CharacterController)this.GetComponent(typeof(UnityEngine.CharacterController)));
+		UpdateMaterial();
+	}
+
+	public virtual void DropInHand(BombClass bomb)
+	{
+		if (!bomb.Catch())
+			return;
+		if (IsBot())
+			canThrowTime = CONST.canThrowTimeBot;
+		else
+			canThrowTime = CONST.canThrowTimePlayer;
+		takenBomb = bomb;
+		takenBomb.isTaken = true;
+		anim.DropInHand();
+		_dih = true;
+	}
+
+	public virtual void TakeBomb(BombClass bomb)
+	{
+		if (!bomb.Take())
+			return;
+		canThrowTime = 0.5f;
+		takenBomb = bomb;
+		takenBomb.isTaken = true;
+		anim.Take();
+		_dih = false;
+		bomb.Take();
+	}
+
+	public virtual System.Collections.IEnumerator ThrowBomb()
+	{
+		_dih = false;
+		anim.Throw();
+		yield return new UnityEngine.WaitForSeconds(0.25f);
+		if ((bool)(UnityEngine.Object)takenBomb) {
+			takenBomb.StartThrowMove(velocity);
+			takenBomb.ownerSheep = this;
+			takenBomb = null;
+		}
+		if (!(changeDirDelay >= 0)) {
+			velocity = -velocity;
+			changeDirDelay = CONST.changeDirDelay;
+		}
+	}
+
+	public virtual void SitDown()
+	{
+		sitDownTime = CONST.sitDownTime;
+		standUpTime = 0;
+	}
+
+	public virtual void StandUp()
+	{
+		standUpTime = CONST.standUpTime;
+		sitDownTime = 0;
+	}
+
+	public virtual bool getAICanMove(BombClass canTakeBomb)
+	{
+		if (!(bool)(UnityEngine.Object)takenBomb) {
+			if ((bool)(UnityEngine.Object)canTakeBomb) {
+				if (!(canTakeBomb.timeTo <= CONST.minTakeTime)) {
+					TakeBomb(canTakeBomb);
+				}
+			}
+		}
+		changeDirDelay -= UnityEngine.Time.deltaTime;
+		if ((bool)(UnityEngine.Object)takenBomb) {
+			if (!(canThrowTime > 0)) {
+				if (takenBomb.timeTo < CONST.minThrowTime || !(UnityEngine.Random.value >= CONST.throwDirectionProbability * UnityEngine.Time.deltaTime)) {
+					StartCoroutine_Auto(ThrowBomb());
+				}
+			}
+		}
+		if (!(UnityEngine.Random.value >= CONST.changeDirectionProbability * UnityEngine.Time.deltaTime)) {
+			if (!(changeDirDelay >= 0)) {
+				changeDirDelay = CONST.changeDirDelay;
+				velocity = RandomVector();
+			}
+		}
+		return true;
+	}
+
+	public virtual bool getHumanCanMove(BombClass canTakeBomb)
+	{
+		if (!(bool)(UnityEngine.Object)cameraTransform)
+			cameraTransform = UnityEngine.Camera.main.transform;
+		if (fireButton.IsClick()) {
+			if ((bool)(UnityEngine.Object)takenBomb) {
+				if (!(canThrowTime > 0)) {
+					PlayerProgress.ThrowBomb();
+					StartCoroutine_Auto(ThrowBomb());
+				}
+			} else {
+				if ((bool)(UnityEngine.Object)canTakeBomb)
+					TakeBomb(canTakeBomb);
+			}
+		}
+		UnityEngine.GUITexture buttonTexture = (UnityEngine.GUITexture)fireButton.gui;
+		if ((bool)(UnityEngine.Object)canTakeBomb) {
+			buttonTexture.texture = Textures.Get(TEXTURE_TYPE.TAKE);
+			if ((bool)(UnityEngine.Object)sight)
+				sight.renderer.active = false;
+		} else {
+			if ((bool)(UnityEngine.Object)takenBomb && !(canThrowTime > 0)) {
+				buttonTexture.texture = Textures.Get(TEXTURE_TYPE.THROW);
+				if ((bool)(UnityEngine.Object)sight)
+					sight.renderer.active = true;
+			} else {
+				buttonTexture.texture = Textures.Get(TEXTURE_TYPE.DISABLE);
+				if ((bool)(UnityEngine.Object)sight)
+					sight.renderer.active = false;
+			}
+		}
+		UnityEngine.Vector3 direction = new UnityEngine.Vector3(joystick.position.x, (float)0, joystick.position.y);
+		if (MyVector3.IsMagnitudeLess(direction, 0.2f)) {
+			return false;
+		} else {
+			direction.Normalize();
+			this.velocity = direction;
+
+			return true;
+		}
+	}
+
+	public virtual bool IsBot()
+	{
+		return this != _playerSheep;
+	}
+
+	public virtual void Update()
+	{
+		canThrowTime -= UnityEngine.Time.deltaTime;
+		if (!(bool)(UnityEngine.Object)joystick)
+			joystick = (GUIJoystickClass)GUIClass.GetGUIElementByMenuItem(MENU_ITEM.JOYSTICK, true);
+		if (!(bool)(UnityEngine.Object)fireButton)
+			fireButton = (GUIButtonClass)GUIClass.GetGUIElementByMenuItem(MENU_ITEM.FIRE, true);
+		if (isDead) {
+			if (!(deadTime > 0)) {
+				UnityEngine.Vector3 position = transform.position;
+				position.y = CONST.sheepDeadPosY;
+				transform.position = position;
+				CheckForGameOver();
+				UnityEngine.Object.Destroy(this.gameObject);
+			} else {
+				deadTime -= UnityEngine.Time.deltaTime;
+				float height = ((((deadTime / CONST.deadTime) * (CONST.sheepPosY - CONST.sheepDeadPosY)) + CONST.sheepDeadPosY));
+				UnityEngine.Vector3 position = transform.position;
+				position.y = height;
+				transform.position = position;
+			}
+		} else {
+			BombClass bombClass = getCanTakeBomb();
+			if ((bool)(UnityEngine.Object)bombClass) {
+				if (bombClass.mustTake) {
+					DropInHand(bombClass);
+					bombClass = null;
+				}
+			}
+			if ((bool)(UnityEngine.Object)takenBomb) {
+				if (!takenBomb.isVisible()) {
+					takenBomb = null;
+					anim.BoomInHands();
+				}
+			}
+			bool canMove = false;
+			if (IsBot()) {
+				canMove = getAICanMove(bombClass);
+			} else {
+				canMove = getHumanCanMove(bombClass);
+			}
+			if (canMove) {
+				if (anim.CanMove()) {
+					float speedFactor = 1;
+					if (!(boostTime <= 0)) {
+						speedFactor *= CONST.boostMultiplier;
+						boostTime -= UnityEngine.Time.deltaTime;
+					} else {
+						boostTime = 0;
+						anim.Boost(false);
+					}
+					character.Move((((velocity * CONST.moveSpeed) * UnityEngine.Time.deltaTime) * speedFactor));
+					UnityEngine.Vector3 position = transform.position;
+					position.y = CONST.sheepPosY;
+					transform.position = position;
+					float angle = (UnityEngine.Mathf.Atan2(velocity.x, velocity.z) * 57.29578f);
+					UnityEngine.Quaternion rotation = transform.rotation;
+					UnityEngine.Vector3 eulerAngles = rotation.eulerAngles;
+					eulerAngles.y = angle;
+					rotation.eulerAngles = eulerAngles;
+					transform.rotation = rotation;
+					anim.Run();
+				} else {
+					anim.Stop();
+				}
+			} else {
+				anim.Stop();
+			}
+			if ((bool)(UnityEngine.Object)takenBomb) {
+				takenBomb.transform.position = ((transform.position + (transform.forward * CONST.takeOffset)));
+				UnityEngine.Vector3 bombPosition = takenBomb.transform.position;
+				bombPosition.y = 0;
+				takenBomb.transform.position = bombPosition;
+				if (_dih) {
+					UnityEngine.Vector3 bodyPosition = takenBomb.body.localPosition;
+					bodyPosition.y = CONST.takeHeight;
+					takenBomb.body.localPosition = bodyPosition;
+				} else {
+					if (!(canThrowTime <= 0.25f)) {
+						UnityEngine.Vector3 bodyPosition = takenBomb.body.localPosition;
+						bodyPosition.y = CONST.bombRadius;
+						takenBomb.body.localPosition = bodyPosition;
+					} else {
+						if (!(canThrowTime <= 0)) {
+							float height = UnityEngine.Mathf.Lerp(CONST.takeHeight, CONST.bombRadius, ((canThrowTime / 7.5f) * 30f));
+							UnityEngine.Vector3 bodyPosition = takenBomb.body.localPosition;
+							bodyPosition.y = height;
+							takenBomb.body.localPosition = bodyPosition;
+						} else {
+							UnityEngine.Vector3 bodyPosition = takenBomb.body.localPosition;
+							bodyPosition.y = CONST.takeHeight;
+							takenBomb.body.localPosition = bodyPosition;
+						}
+					}
+				}
+			}
+		}
+	}
+
+	public virtual System.Collections.IEnumerator SetBombCanTake()
+	{
+		while (BombClass.allBombs != null) {
+			yield return null;
+			SheepClass sheep = this;
+			BombClass result = null;
+			float minDist = (2 * CONST.takeBombRadius);
+			bool mustTake = false;
+			if (BombClass.allBombs == null || GameLogic.IsPause())
+				yield break;
+			int i = 0;
+			BombClass[] allBombs = BombClass.allBombs;
+			int allBombsLen = ((System.Array)allBombs).Length;
+			for (; i < allBombsLen; ++i) {
+				if (!allBombs[i].isVisible()) {
+					continue;
+				}
+				bool mustTake_ = mustTake;
+				if (!mustTake_) {
+					mustTake_ = allBombs[i].mustTake;
+				}
+				mustTake = mustTake_;
+				if (allBombs[i].canTake && !allBombs[i].mustTake || allBombs[i].mustTake) {
+					UnityEngine.Vector3 rvec = (allBombs[i].transform.position - (sheep.transform.position + (sheep.transform.forward * (CONST.takeOffset * 0.5f))));
+					rvec.y = 0;
+					if (MyVector3.IsMagnitudeLess(rvec, minDist) && MyVector3.IsMagnitudeLess(rvec, CONST.takeBombRadius)) {
+						minDist = rvec.magnitude;
+						result = allBombs[i];
+					}
+				}
+			}
+			sheep._bombThatCanTake = result;
+		}
+	}
+
+	public virtual BombClass getCanTakeBomb()
+	{
+		if (BombClass.allBombs == null || (bool)(UnityEngine.Object)takenBomb)
+			return null;
+		return _bombThatCanTake;
+	}
+
+	public virtual void AddPointsKills(int addPonts, int addKills, int addEnjured)
+	{
+		if (isDead)
+			return;
+		if (addPonts > 0) {
+			if (this == _playerSheep)
+				GameLogic.ShowMessage(addPonts, addKills, addEnjured);
+		}
+		points += addPonts;
+		kills += addKills;
+		if (this == _playerSheep)
+			PlayerProgress.KillEnemyCount(addKills);
+	}
+
+	private void UpdateMaterial()
+	{
+		transform.Find("sheep_skin").renderer.material = Textures.GetSheepMaterial(IsBot(), (life < 2), armorFlag);
+	}
+
+	public virtual bool TakeBonus(BONUS_TYPE type)
+	{
+		bool taken;
+		if (isDead) {
+			taken = false;
+		} else {
+			if (type == BONUS_TYPE.LIFE) {
+				life = CONST.initLife;
+				UpdateMaterial();
+			} else if (type == BONUS_TYPE.ARMOR) {
+				armorFlag = true;
+				UpdateMaterial();
+			} else if (type == BONUS_TYPE.BOOST) {
+				anim.Boost(true);
+				boostTime = CONST.boostTime;
+			}
+			if (!IsBot())
+				PlayerProgress.TakeBonusOnLevelCount(_takeBonusCount += 1);
+			taken = true;
+		}
+		return taken;
+	}
+
+	public virtual MakeDamageResult MakeDamage(UnityEngine.Vector3 pos)
+	{
+		MakeDamageResult result = new MakeDamageResult(MAKE_DAMAGE_RESULT.DEFAULT, 0);
+		if (isDead) {
+			return result;
+		} else {
+			UnityEngine.Vector3 offset = (pos - transform.position);
+			offset.y = 0;
+			if (MyVector3.IsMagnitudeLess(offset, CONST.highGamageDist)) {
+				result.points = 2;
+			} else {
+				if (MyVector3.IsMagnitudeLess(offset, CONST.lowGamageDist)) {
+					result.points = 1;
+				}
+			}
+			if (result.points > 0) {
+				result.value = MAKE_DAMAGE_RESULT.INJURED;
+				isWounded = true;
+				if (armorFlag) {
+					armorFlag = false;
+				} else {
+					life = (life - result.points);
+				}
+				UpdateMaterial();
+				if (life <= 0) {
+					result.value = MAKE_DAMAGE_RESULT.KILLED;
+					life = 0;
+					DeadSheep();
+					audio.clip = deathClip;
+				} else {
+					audio.clip = halfDeathClip;
+				}
+				audio.Play();
+			}
+			return result;
+		}
+	}
+
+	public virtual void DeadSheep()
+	{
+		deadTime = CONST.deadTime;
+		isDead = true;
+		if ((bool)(UnityEngine.Object)takenBomb) {
+			StartCoroutine_Auto(ThrowBomb());
+		}
+		if (!IsBot()) {
+			UnityEngine.GUITexture buttonTexture = (UnityEngine.GUITexture)fireButton.gui;
+			buttonTexture.texture = Textures.Get(TEXTURE_TYPE.DISABLE);
+		}
+		anim.Death();
+	}
+
+	private void CheckForGameOver()
+	{
+		if (!IsBot()) {
+			GameLogic.GameOver(_playerSheep.points, _playerSheep.kills);
+		} else {
+			if ((_aliveSheepCount -= 1) <= 1) {
+				if (!_playerSheep.isDead) {
+					GameLogic.NextLevel(_playerSheep.points, _playerSheep.kills, _playerSheep.isWounded);
+				}
+			}
+		}
+	}
+
+	public virtual void OnControllerColliderHit(UnityEngine.ControllerColliderHit hit)
+	{
+		if (!IsBot() || isDead)
+			return;
+		velocity = UnityEngine.Vector3.Reflect(velocity, hit.normal);
+	}
+
+	public static void HideAll()
+	{
+		if (allSheeps != null) {
+			int i = 0;
+			SheepClass[] sheeps = allSheeps;
+			int count = ((System.Array)sheeps).Length;
+			for (; i < count; ++i) {
+				if ((bool)(UnityEngine.Object)sheeps[i])
+					sheeps[i].Hide();
+			}
+		}
+	}
+
+	public static void UnhideAll()
+	{
+		if (allSheeps != null) {
+			int i = 0;
+			SheepClass[] sheeps = allSheeps;
+			int count = ((System.Array)sheeps).Length;
+			for (; i < count; ++i) {
+				if ((bool)(UnityEngine.Object)sheeps[i])
+					sheeps[i].Unhide();
+			}
+		}
+	}
+
+	public virtual void Hide()
+	{
+		if (gameObject.active) {
+			anim.Pause();
+			gameObject.active = false;
+			UnityEngine.GameObject shadow = transform.Find("shadow").gameObject;
+			shadow.active = false;
+			UnityEngine.GameObject skin = transform.Find("sheep_skin").gameObject;
+			skin.active = false;
+			if ((bool)(UnityEngine.Object)sight)
+				sight.gameObject.active = false;
+		}
+	}
+
+	public virtual void Unhide()
+	{
+		if (!gameObject.active) {
+			gameObject.active = true;
+			UnityEngine.GameObject shadow = transform.Find("shadow").gameObject;
+			shadow.active = true;
+			UnityEngine.GameObject skin = transform.Find("sheep_skin").gameObject;
+			skin.active = true;
+			if ((bool)(UnityEngine.Object)sight)
+				sight.gameObject.active = true;
+			StartCoroutine_Auto(SetBombCanTake());
+		}
+	}
+
+	public virtual bool isHidden()
+	{
+		return !gameObject.active;
+	}
+
+	public virtual void Main()
+	{
+	}
+}

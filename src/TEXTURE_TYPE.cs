@@ -1,0 +1,16 @@
+[System.Serializable]
+public enum TEXTURE_TYPE
+{
+	DEFAULT,
+	PAUSE,
+	RESUME,
+	RESET,
+	SIT_DOWN,
+	STAND_UP,
+	TAKE,
+	THROW,
+	DISABLE,
+	JOYSTICK,
+	SHEEP_PLAYER,
+	SHEEP_ENEMY,
+}
