@@ -30,4 +30,59 @@ public class GUIElementClass : MonoBehaviour
     {
 
     }
+
+    public virtual void Start()
+    {
+
+    }
+
+    public virtual void Update()
+    {
+
+    }
+
+    public virtual void LateUpdate()
+    {
+
+    }
+
+    public virtual void OnGUI()
+    {
+
+    }
+
+    public virtual void SetText(string text)
+    {
+
+    }
+
+    public virtual void ResetFinger()
+    {
+
+    }
+
+    public virtual bool IsClick()
+    {
+        return false;
+    }
+
+    public virtual int GetLastFingerId()
+    {
+        return -1;
+    }
+
+    public virtual void ResetJoystick()
+    {
+
+    }
+
+    public virtual bool IsFingerDown()
+    {
+        return false;
+    }
+
+    public virtual void LatchedFinger(int fingerId)
+    {
+
+    }
 }

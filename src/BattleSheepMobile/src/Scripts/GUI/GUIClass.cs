@@ -45,6 +45,10 @@ public class GUIClass : MonoBehaviour
     {
     }
 
+    public virtual void iPad()
+    {
+    }
+
     public static GUIContainerClass AddContainer(MENU_ITEM_CONTAINER menuItemContainer, Texture texture)
     {
         return AddContainer(menuItemContainer, texture, true);
