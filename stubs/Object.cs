@@ -28,7 +28,8 @@ namespace UnityEngine
 
 		internal virtual void Kill() { destroyed = true; }
 
-		public static void Destroy(Object obj) { if (obj) obj.Kill(); }
+		// As in Unity, the object goes at the end of the current phase of the frame.
+		public static void Destroy(Object obj) { if (obj) Player.Destroy(obj); }
 
 		public static Object FindObjectOfType(Type type) { return FindObjectsOfType(type).FirstOrDefault(); }
 

@@ -18,6 +18,7 @@ namespace UnityEngine
 		static List<string> drawing = new List<string>();
 		static readonly List<GameObject> objects = new List<GameObject>();
 		static readonly List<Routine> routines = new List<Routine>();
+		static readonly List<Object> doomed = new List<Object>();
 		static readonly Dictionary<string, MethodInfo> methods = new Dictionary<string, MethodInfo>();
 		static string levelToLoad;
 		static int frame;
@@ -44,7 +45,7 @@ namespace UnityEngine
 
 		public static void LoadLevel(string name)
 		{
-			foreach (GameObject g in Scene()) Object.Destroy(g);
+			foreach (GameObject g in Scene()) g.Kill();
 			objects.Clear();
 			routines.Clear();
 			scenes[name]();
@@ -108,6 +109,20 @@ namespace UnityEngine
 
 		internal static void StopCoroutines(GameObject g) { routines.RemoveAll(r => r.owner.gameObject == g); }
 
+		internal static void Destroy(Object o) { doomed.Add(o); }
+
+		static void Phase(List<MonoBehaviour> behaviours, string message)
+		{
+			foreach (MonoBehaviour b in behaviours) if (Runs(b) && b.started) Call(b, message);
+			Flush();
+		}
+
+		static void Flush()
+		{
+			foreach (Object o in doomed.ToList()) o.Kill();
+			doomed.Clear();
+		}
+
 		internal static void Draw(string what) { drawing.Add(what); }
 
 		// One frame: Start for what has not started, Update, coroutines, LateUpdate, OnGUI.
@@ -121,16 +136,18 @@ namespace UnityEngine
 				b.started = true;
 				if (Call(b, "Start") is IEnumerator body) b.StartCoroutine_Auto(body);
 			}
-			foreach (MonoBehaviour b in behaviours) if (Runs(b) && b.started) Call(b, "Update");
+			Flush();
+			Phase(behaviours, "Update");
 			foreach (Routine r in routines.ToList())
 			{
 				if (!routines.Contains(r) || r.frame == frame || (r.wait -= Time.deltaTime) > 1e-4f) continue;
 				if (!Runs(r.owner) || !Step(r)) routines.Remove(r);
 				else r.frame = frame;
 			}
-			foreach (MonoBehaviour b in behaviours) if (Runs(b) && b.started) Call(b, "LateUpdate");
+			Flush();
+			Phase(behaviours, "LateUpdate");
 			drawing = new List<string>();
-			foreach (MonoBehaviour b in behaviours) if (Runs(b) && b.started) Call(b, "OnGUI");
+			Phase(behaviours, "OnGUI");
 			drawn = drawing;
 			Input.NextFrame();
 			objects.RemoveAll(g => !g);

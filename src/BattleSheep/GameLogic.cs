@@ -220,10 +220,6 @@ public class GameLogic : MonoBehaviour
 
     public static void MenuItemClick(MENU_ITEM menuItem)
     {
-		if (!soundSpinner) {
-			soundSpinner = (GUISpinnerClass)GUIClass.GetGUIElementByMenuItem(MENU_ITEM.SOUND, true);
-			musicSpinner = (GUISpinnerClass)GUIClass.GetGUIElementByMenuItem(MENU_ITEM.MUSIC, true);
-		}
         Texture[] tutorialPageTexture = null;
 		switch (menuItem) {
 			case MENU_ITEM.SKIP:
@@ -331,6 +327,10 @@ public class GameLogic : MonoBehaviour
         diff = PlayerPrefs.GetInt("level_diff", 0);
         PlayerProgress.Init();
         BattleSheepGUIClass.Reset();
+		if (!soundSpinner) {
+			soundSpinner = (GUISpinnerClass)GUIClass.GetGUIElementByMenuItem(MENU_ITEM.SOUND, true);
+			musicSpinner = (GUISpinnerClass)GUIClass.GetGUIElementByMenuItem(MENU_ITEM.MUSIC, true);
+		}
         BattleSheepGUIClass.UpdateDiff(diff);
         SetState(GAME_STATE.MENU);
     }
@@ -375,7 +375,7 @@ public class GameLogic : MonoBehaviour
 						StartGame( (diff-1)*3 ); 
 					}
 				break;
-				case GAME_STATE.TUTORIAL: StartGame( (diff-1)*3 ); break;
+				case GAME_STATE.TUTORIAL: MenuItemClick(MENU_ITEM.SKIP); break;
 			}
 		}
 

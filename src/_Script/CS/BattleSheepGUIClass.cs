@@ -245,6 +245,7 @@ public class BattleSheepGUIClass : GUIClass {
 		if(!iPadFlag) {
 			gameMenuContainer.AddElement(GUIButtonClass.Create(new Vector2(0.08f, 0.885f), new Vector2(64, 64), Textures.Get(TEXTURE_TYPE.PAUSE), MENU_ITEM.PAUSE, new Color(0.5f, 0.5f, 0.5f, 0.35f)));
 			gameMenuContainer.AddElement(GUIButtonClass.Create(new Vector2(0.88f, 0.17f), new Vector2(64, 64), Textures.Get(TEXTURE_TYPE.DISABLE), MENU_ITEM.FIRE, new Color(0.5f, 0.5f, 0.5f, 0.35f)));
+			gameMenuContainer.AddElement(GUIJoystickClass.Create(new Vector2(0.12f, 0.17f), new Vector2(128, 128), Textures.Get(TEXTURE_TYPE.JOYSTICK), MENU_ITEM.JOYSTICK));
 			gameMenuContainer.AddElement(GUIButtonClass.Create(new Vector2(0.52f, 0.95f), new Vector2(24, 24), BattleSheepGUIObject().timeTexture, MENU_ITEM.DEFAULT, new Color(0.5f, 0.5f, 0.5f, 0.35f)));
 			gameMenuContainer.AddElement(GUILabelClass.Create(new Vector2(0.63f, 0.94f), "TIME: ", MENU_ITEM.TIME, font));
 			gameMenuContainer.AddElement(GUIButtonClass.Create(new Vector2(0.76f, 0.95f), new Vector2(24, 24), BattleSheepGUIObject().scoreTexture, MENU_ITEM.DEFAULT, new Color(0.5f, 0.5f, 0.5f, 0.35f)));
