@@ -65,7 +65,8 @@ public static class Host
 			if (a && a.isPlaying) o.WriteLine("  audio {0} {1} volume {2:0.000}", Path(g.transform), a.clip, a.volume);
 		}
 		foreach (string drawn in Player.drawn) o.WriteLine("  gui " + drawn);
-		o.WriteLine("  camera {0} looking {1}", Camera.main.transform.position, Camera.main.transform.forward);
+		Camera camera = Camera.main;
+		if (camera) o.WriteLine("  camera {0} looking {1}", camera.transform.position, camera.transform.forward);
 		o.WriteLine("end");
 	}
 
