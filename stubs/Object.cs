@@ -157,6 +157,7 @@ namespace UnityEngine
 		public GUITexture guiTexture { get { return gameObject.guiTexture; } }
 		public GUIText guiText { get { return gameObject.guiText; } }
 
+		public override string ToString() { return gameObject.name + " (" + GetType().Name + ")"; }
 		public Component GetComponent(Type type) { return gameObject.GetComponent(type); }
 		public Component[] GetComponentsInChildren(Type type, bool includeInactive) { return gameObject.GetComponentsInChildren(type, includeInactive); }
 

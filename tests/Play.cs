@@ -71,15 +71,16 @@ static class Play
 
 	public static SheepClass[] Bots() { return SheepClass.allSheeps.Where(s => s && s.IsBot() && s.IsAlive()).ToArray(); }
 
-	// A point of the field away from barriers and sheep.
+	// A point of the field away from barriers, bombs and sheep.
 	public static Vector3 FreeSpot()
 	{
-		for (float x = -6; x <= 6; x += 0.5f)
-			for (float z = -6; z <= 6; z += 0.5f)
+		for (float x = -6.5f; x <= 6.5f; x += 0.25f)
+			for (float z = -6.5f; z <= 6.5f; z += 0.25f)
 			{
 				var p = new Vector3(x, 0, z);
 				if (BarrierClass.allBarriers.All(b => Vector3.Distance(b.transform.position, p) > 2.2f)
-					&& SheepClass.allSheeps.All(s => !s || Vector3.Distance(s.transform.position, p) > 3)) return p;
+					&& BombClass.allBombs.All(b => !b.isVisible() || Vector3.Distance(b.transform.position, p) > 2)
+					&& SheepClass.allSheeps.All(s => !s || Vector3.Distance(s.transform.position, p) > 2)) return p;
 			}
 		throw new InvalidOperationException("no free spot");
 	}
@@ -101,11 +102,12 @@ static class Play
 		using Process process = Process.Start(start);
 		process.StandardInput.Write(string.Join("\n", commands) + "\n");
 		process.StandardInput.Close();
-		string output = process.StandardOutput.ReadToEnd();
-		process.WaitForExit();
+		var output = process.StandardOutput.ReadToEndAsync();
+		if (!process.WaitForExit(60000)) process.Kill(true);
+		Assert.True(process.HasExited);
 		prefsAfter = File.ReadAllText(file);
-		Assert.DoesNotContain("Exception", output);
-		return output;
+		Assert.DoesNotContain("Exception", output.Result);
+		return output.Result;
 	}
 
 	public static string Run(string prefs, params string[] commands) { return Run(prefs, out _, commands); }

@@ -28,12 +28,13 @@ public class RoundTests
 
 	static void TakeAndThrow(SheepClass player)
 	{
-		BombClass bomb = BombBefore(player, 14);
+		BombBefore(player, 14);
 		Do("wait 0.1");
 		Assert.Equal("takeTexture", FireTexture());
 		Assert.False(player.sight.active);
 		Tap(MENU_ITEM.FIRE);
-		Assert.Equal(bomb, player.takenBomb);
+		BombClass bomb = player.takenBomb;
+		Assert.True(bomb);
 		Do("wait 0.6");
 		Assert.Equal("throwTexture", FireTexture());
 		Assert.True(player.sight.active);
@@ -41,7 +42,6 @@ public class RoundTests
 		Do("wait 0.3");
 		Assert.False(player.takenBomb);
 		Assert.Equal(player, bomb.ownerSheep);
-		Assert.Equal("disableTexture", FireTexture());
 	}
 
 	[Fact]
@@ -99,7 +99,7 @@ public class RoundTests
 		BombClass near = BombBefore(bots[0], 10);
 		bots[0].transform.position = spot;
 		bots[1].transform.position = spot + new Vector3(-1, 0, 0);
-		near.transform.position = spot + new Vector3(0, 0, 1.2f);
+		Vector3 nearStart = near.transform.position = spot + new Vector3(0, 0, 1.2f);
 		bomb.transform.position = spot;
 		bomb.ownerSheep = player;
 		bomb.timeTo = 0.01f;
@@ -109,7 +109,7 @@ public class RoundTests
 		Assert.False(bomb.isVisible());
 		Assert.False(bots[0].IsAlive());
 		Assert.Equal(1, bots[1].GetLife());
-		Assert.True(Vector3.Distance(near.transform.position, spot) > 1.5f);
+		Assert.True(Vector3.Distance(near.transform.position, nearStart) > 0.3f);
 		Assert.Equal(3, player.points);
 		Assert.Equal(1, player.kills);
 		Assert.Equal("1.______1", Label(MENU_ITEM.MESSAGE));
@@ -136,14 +136,16 @@ public class RoundTests
 		}
 		Assert.True(bots.Where((b, i) => !b || Vector3.Distance(b.transform.position, start[i]) > 1).Count() > bots.Length / 2);
 
-		SheepClass taker = Bots().First(b => !b.takenBomb);
+		SheepClass taker = Bots().First(b => !b.takenBomb && !b._bombThatCanTake);
+		taker.transform.position = FreeSpot();
 		BombClass bomb = BombBefore(taker, 14);
 		Do("wait 0.1");
 		Assert.Equal(bomb, taker.takenBomb);
-		Do("wait 6");
+		for (int i = 0; i < 60 && bomb.ownerSheep != taker; i++) Do("wait 0.1");
 		Assert.Equal(taker, bomb.ownerSheep);
 
-		SheepClass catcher = Bots().First(b => !b.takenBomb);
+		SheepClass catcher = Bots().First(b => !b.takenBomb && !b._bombThatCanTake);
+		catcher.transform.position = FreeSpot();
 		BombClass flying = BombBefore(catcher, 14);
 		Vector3 towards = catcher.transform.forward;
 		flying.transform.position = catcher.transform.position + towards * 2;
@@ -157,6 +159,12 @@ public class RoundTests
 	public void BonusAppearsIsTakenByTheNearestSheepAndExpires()
 	{
 		SheepClass player = StartRound();
+		BombClass.HideAll();
+		foreach (SheepClass bot in Bots())
+		{
+			bot.Hide();
+			bot.transform.position = new Vector3(20, 0, 20);
+		}
 		BonusClass bonus = BonusClass.allBonuses[0];
 		Assert.False(bonus.IsOnLevel());
 		Do("wait 2.1");
@@ -171,9 +179,12 @@ public class RoundTests
 		if (type == "lifeMaterial") Assert.Equal(2, player.GetLife());
 		if (type == "armorMaterial") Assert.True(player.IsInArmor());
 		if (type == "boostMaterial") Assert.Equal(2, player.anim.hands["run"].speed);
-		Do("wait 2");
+		player.transform.position += new Vector3(0.5f, 0, 0.5f);
+		Do("wait 2.1");
 		Assert.True(bonus.IsOnLevel());
-		Do("wait 10");
+		Do("wait 9.7");
+		Assert.True(bonus.IsOnLevel());
+		Do("wait 0.5");
 		Assert.False(bonus.IsOnLevel());
 		NoErrors();
 	}

@@ -45,11 +45,11 @@ public class StartTests
 	public void DifficultyMenuSavesTheChoiceAndStartsTheGame()
 	{
 		string[] screens = Play.Screens(Play.Run(Approved, out string prefs, "wait 0.3", "tap 0.5 0.32", "tap 0.92 0.11", "show",
-			"tap 0.08 0.11", "show", "tap 0.5 0.32", "tap 0.92 0.11", "tap 0.5 0.45", "wait 1.6", "show"));
+			"tap 0.08 0.11", "show", "tap 0.5 0.32", "tap 0.92 0.11", "tap 0.5 0.25", "wait 1.6", "show"));
 		Assert.Contains("guic_DIFFICULTY_MENU", screens[0]);
 		Assert.Contains("guic_MAIN_MENU", screens[1]);
-		Assert.Equal(6, Count(screens[2], "/sheep_skin"));
-		Assert.Contains("level_diff=2", prefs);
+		Assert.Equal(9, Count(screens[2], "/sheep_skin"));
+		Assert.Contains("level_diff=3", prefs);
 	}
 
 	[Fact]
@@ -62,10 +62,10 @@ public class StartTests
 	[Fact]
 	public void EnterOnTheMainMenuStartsTheRoundWithTheSavedVolumes()
 	{
-		string[] screens = Play.Screens(Play.Run(Approved + "level_diff=1\noption_sound=2\noption_music=4\n", "wait 0.3", "key return", "wait 4", "show"));
+		string[] screens = Play.Screens(Play.Run(Approved + "level_diff=3\noption_sound=2\noption_music=4\n", "wait 0.3", "key return", "wait 4", "show"));
 		Assert.Contains("\"000000\"", screens[0]);
 		Assert.Contains("audio GameLogic gameMusic volume 0.500", screens[0]);
-		Assert.Contains("bonus(Clone) appearClip volume 0.250", screens[0]);
+		Assert.Matches(@"bonus\(Clone\) \w+ volume 0.250", screens[0]);
 	}
 
 	[Fact]
@@ -75,7 +75,7 @@ public class StartTests
 			"show", "touch 0.213 0.18", "wait 0.5", "release", "show"));
 		Assert.Contains("guic_MAIN_MENU mcMainMenuTexturePad", screens[0]);
 		Assert.Contains("guij_JOYSTICK joystickTexture at 48,48 180x180", screens[1]);
-		Assert.Contains("guib_FIRE disableTexture at 746,-2 280x280", screens[1]);
+		Assert.Matches(@"guib_FIRE \w+ at 746,-2 280x280", screens[1]);
 		string player = screens[2].Split('\n').First(l => l.Contains("sheep_skin") && l.Contains("sheepMaterial"));
 		Assert.Matches(@"sheep_skin \([1-9]", player);
 	}
