@@ -18,13 +18,12 @@ public class RoundTests
 		return bomb;
 	}
 
+	// Holds the joystick dx to the right of its centre for half a second.
 	static void Joystick(float dx)
 	{
 		Vector3 centre = Element(MENU_ITEM.JOYSTICK).transform.position;
-		Do(FormattableString(centre.x + dx, centre.y), "wait 0.5", "release");
+		Do(System.FormattableString.Invariant($"touch {centre.x + dx} {centre.y}"), "wait 0.5", "release");
 	}
-
-	static string FormattableString(float x, float y) { return System.FormattableString.Invariant($"touch {x} {y}"); }
 
 	static void TakeAndThrow(SheepClass player)
 	{
