@@ -107,7 +107,7 @@ namespace UnityEngine
 			return true;
 		}
 
-		internal static void StopCoroutines(GameObject g) { routines.RemoveAll(r => r.owner.gameObject == g); }
+		internal static void StopCoroutines(GameObject g) { routines.RemoveAll(r => ReferenceEquals(r.owner.gameObject, g)); }
 
 		internal static void Destroy(Object o) { doomed.Add(o); }
 
