@@ -48,8 +48,8 @@ public static class Host
 
 	static void Press(string[] words) { Input.PressTouch(new Vector2(Number(words[1]) * Screen.width, Number(words[2]) * Screen.height)); }
 
-	// What the screen shows: GUI textures and texts, what OnGUI drew last frame, the camera, the rendered objects,
-	// and what is heard.
+	// What the screen shows: GUI textures and texts (with font and material), what OnGUI drew last frame, the camera,
+	// the rendered objects, and what is heard.
 	static void Show(TextWriter o)
 	{
 		o.WriteLine("screen");
@@ -58,7 +58,7 @@ public static class Host
 			GUITexture texture = g.guiTexture;
 			if (texture && texture.enabled) o.WriteLine("  texture {0} {1} at {2}", g.name, texture.texture, texture.GetScreenRect());
 			GUIText text = g.guiText;
-			if (text && text.enabled) o.WriteLine("  text {0} \"{1}\" at {2}", g.name, text.text, text.GetScreenRect());
+			if (text && text.enabled) o.WriteLine("  text {0} \"{1}\" font {2}{3} at {4}", g.name, text.text, text.font, text.material ? " material " + text.material : "", text.GetScreenRect());
 			Renderer r = g.renderer;
 			if (r && r.enabled) o.WriteLine("  object {0} {1} {2} {3}", Path(g.transform), g.transform.position, r.sharedMaterial, r.sharedMaterial.mainTexture);
 			AudioSource a = g.audio;

@@ -53,6 +53,7 @@ public class RoundTests
 		Tap(MENU_ITEM.START_GAME);
 		Assert.True(Shown(MENU_ITEM_CONTAINER.START_ROUND));
 		Assert.Equal("1", Label(MENU_ITEM.ROUNDS));
+		Assert.Null(Element(MENU_ITEM.ROUNDS).guiText.material);
 		Assert.Null(SheepClass.allSheeps);
 		Do("wait 1.6");
 		LevelClass level = Levels.all[6];
@@ -217,6 +218,7 @@ public class RoundTests
 		Assert.Equal("000000", Label(MENU_ITEM.POINTS));
 		Assert.Equal("0", Label(MENU_ITEM.KILLS));
 		Assert.Equal("1", Label(MENU_ITEM.ROUNDS));
+		Assert.Null(Element(MENU_ITEM.ROUNDS).guiText.material);
 		Assert.Null(SheepClass.allSheeps);
 		Tap(MENU_ITEM.RESET);
 		Assert.True(Shown(MENU_ITEM_CONTAINER.MAIN_MENU));

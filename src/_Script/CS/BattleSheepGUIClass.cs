@@ -316,7 +316,7 @@ public class BattleSheepGUIClass : GUIClass {
 		gameOverMenu.AddElement(killsLabel);
 		gameOverMenu.AddElement(menuBtn);
 		
-		roundsLabel = GUILabelClass.Create(new Vector2(0.64f, 0.465f), "00", MENU_ITEM.ROUNDS, BattleSheepGUIObject().messageFont, BattleSheepGUIObject().messageFontPadMaterail);
+		roundsLabel = GUILabelClass.Create(new Vector2(0.64f, 0.465f), "00", MENU_ITEM.ROUNDS, BattleSheepGUIObject().messageFont, iPadFlag ? BattleSheepGUIObject().messageFontPadMaterail : null);
 		
 		GUIContainerClass roundStart;
 		if(!iPadFlag)
