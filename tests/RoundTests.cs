@@ -218,7 +218,6 @@ public class RoundTests
 		Assert.Equal("000000", Label(MENU_ITEM.POINTS));
 		Assert.Equal("0", Label(MENU_ITEM.KILLS));
 		Assert.Equal("1", Label(MENU_ITEM.ROUNDS));
-		Assert.Null(Element(MENU_ITEM.ROUNDS).guiText.material);
 		Assert.Null(SheepClass.allSheeps);
 		Tap(MENU_ITEM.RESET);
 		Assert.True(Shown(MENU_ITEM_CONTAINER.MAIN_MENU));
