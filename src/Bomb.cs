@@ -324,6 +324,4 @@ public class BombClass : MonoBehaviour {
 			}
 		}
 	}
-
-	public virtual void Main(){}
 }

@@ -184,6 +184,4 @@ public class BonusClass : MonoBehaviour {
 	public virtual bool isVisible(){
 		return body.renderer.enabled;
 	}
-
-	public virtual void Main(){}
 }

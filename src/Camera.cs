@@ -19,6 +19,4 @@ public class CameraClass : MonoBehaviour {
 			transform.position = CONST.defaultCameraPos + v;
 		}
 	}
-
-	public virtual void Main(){}
 }

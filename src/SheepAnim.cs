@@ -142,6 +142,4 @@ public class SheepAnimClass : MonoBehaviour {
 
 	public virtual void Resume () {
 	}
-
-	public virtual void Main(){}
 }

@@ -125,6 +125,4 @@ public class SheepAnimClassNew : SheepAnimClass {
 
 	public override void Resume () {
 	}
-
-	public override void Main(){}
 }

@@ -31,10 +31,6 @@ public class SheepClass : UnityEngine.MonoBehaviour
 	public BombClass _bombThatCanTake;
 	private int _takeBonusCount;
 
-	public SheepClass() : base()
-	{
-	}
-
 	public static SheepClass GetPlayerSheep()
 	{
 		return _playerSheep;
@@ -574,9 +570,5 @@ public class SheepClass : UnityEngine.MonoBehaviour
 	public virtual bool isHidden()
 	{
 		return !gameObject.active;
-	}
-
-	public virtual void Main()
-	{
 	}
 }

@@ -162,9 +162,4 @@ public class GUIContainerClass : MonoBehaviour
 
         Destroy(gameObject);
     }
-
-    public virtual void Main()
-    {
-
-    }
 }

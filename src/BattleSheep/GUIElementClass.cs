@@ -26,11 +26,6 @@ public class GUIElementClass : MonoBehaviour
         Destroy(gameObject);
     }
 
-    public virtual void Main()
-    {
-
-    }
-
     public virtual void Start()
     {
 

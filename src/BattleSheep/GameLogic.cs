@@ -414,8 +414,4 @@ public class GameLogic : MonoBehaviour
 		if (!_fragsGIU) _fragsGIU = (GUILabelClass)GUIClass.GetGUIElementByMenuItem(MENU_ITEM.FRAGS, true);
 		if (_fragsGIU) _fragsGIU.SetText(_points.ToString("000000"));
 	}
-
-    public virtual void Main()
-    {
-    }
 }

@@ -18,11 +18,4 @@ public static LevelClass[] all = new LevelClass[]
 		LevelClass.Create(180, 16, 14, 10),
 		LevelClass.Create(200, 15, 15, 11)		
 };
-
-
-    public virtual void Main()
-    {
-		
-		
-    }
 }

@@ -80,15 +80,5 @@ public class CONST
     public static float boostTime = 5.0f;
     public static float boostMultiplier = 1.5f;
 
-    public int bombCount;
-
-    public CONST()
-    {
-        bombCount = 20;
-    }
-
-    public virtual void Main()
-    {
-		
-    }
+    public int bombCount = 20;
 }

@@ -6,16 +6,11 @@ public class Console : MonoBehaviour
     private static bool openConsoleFlag;
     private static int startNumber;
 
-    public float updateInterval;
+    public float updateInterval = 0.5f;
     private static float accum;
     private static int frames;
     private static float timeleft;
     private static float FPS;
-
-    public Console()
-    {
-        updateInterval = 0.5f;
-    }
 
     private static int STRING_COUNT = 22;
     private static int STRING_WIDTH = 430;

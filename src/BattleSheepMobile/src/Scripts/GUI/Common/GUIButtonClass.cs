@@ -9,18 +9,13 @@ public class GUIButtonClass : GUIElementClass
 
     private bool clickFlag;
     private bool clickChecked;
-    private int lastFingerId;
+    private int lastFingerId = -1;
     private bool resetFingerIdFlag;
 
     private static string namePrefix = "guib_";
 
     [HideInInspector]
     public GUIElement gui;
-
-    public GUIButtonClass()
-    {
-        lastFingerId = -1;
-    }
 
     public static GUIButtonClass Create(Vector2 position, Vector2 size, Texture texture, MENU_ITEM menuItem, Color color)
     {

@@ -6,15 +6,10 @@ public class GUILabelClass : GUIElementClass
 {
     private bool clickFlag;
     private bool clickChecked;
-    private int lastFingerId;
+    private int lastFingerId = -1;
     private bool resetFingerIdFlag;
 
     private static string namePrefix = "guil_";
-
-    public GUILabelClass()
-    {
-        lastFingerId = -1;
-    }
 
     public static GUILabelClass Create(Vector2 position, string label, MENU_ITEM menuItem, Font font)
     {
