@@ -1,21 +1,23 @@
+using UnityEngine;
+
 [System.Serializable]
-public class SheepClass : UnityEngine.MonoBehaviour
+public class SheepClass : MonoBehaviour
 {
 	public static SheepClass[] allSheeps;
 	private static SheepClass _playerSheep;
 	private static int _aliveSheepCount;
 	public static GUIJoystickClass joystick;
 	public static GUIButtonClass fireButton;
-	private static UnityEngine.Transform cameraTransform;
+	private static Transform cameraTransform;
 	public SheepAnimClass anim;
-	public UnityEngine.AudioClip deathClip;
-	public UnityEngine.AudioClip halfDeathClip;
+	public AudioClip deathClip;
+	public AudioClip halfDeathClip;
 	public BombClass takenBomb;
 	public int life;
 	private bool isDead;
 	private float deadTime;
-	private UnityEngine.CharacterController character;
-	private UnityEngine.Vector3 velocity;
+	private CharacterController character;
+	private Vector3 velocity;
 	private float changeDirDelay;
 	public int points;
 	public int kills;
@@ -26,8 +28,8 @@ public class SheepClass : UnityEngine.MonoBehaviour
 	private float canThrowTime;
 	private bool armorFlag;
 	private float boostTime;
-	public UnityEngine.GameObject sight;
-	private bool _dih;
+	public GameObject sight;
+	private bool _droppedInHand;
 	public BombClass _bombThatCanTake;
 	private int _takeBonusCount;
 
@@ -36,20 +38,17 @@ public class SheepClass : UnityEngine.MonoBehaviour
 		return _playerSheep;
 	}
 
-	public static UnityEngine.Transform GetPlayerSheepTransform()
+	public static Transform GetPlayerSheepTransform()
 	{
-		return (_playerSheep ? _playerSheep.transform : null);
+		return _playerSheep ? _playerSheep.transform : null;
 	}
 
 	public static void DestroyAll()
 	{
 		if (allSheeps != null) {
-			int i = 0;
-			SheepClass[] sheeps = allSheeps;
-			int count = ((System.Array)sheeps).Length;
-			for (; i < count; ++i) {
-				if ((bool)(UnityEngine.Object)sheeps[i])
-					UnityEngine.Object.Destroy(sheeps[i].gameObject);
+			for (int i = 0; i < allSheeps.Length; ++i) {
+				if (allSheeps[i])
+					Object.Destroy(allSheeps[i].gameObject);
 			}
 			allSheeps = null;
 		}
@@ -60,24 +59,22 @@ public class SheepClass : UnityEngine.MonoBehaviour
 		DestroyAll();
 		allSheeps = new SheepClass[sheepCount];
 		int i = 0;
-		SheepClass sheep;
-		float angle;
-		for (; i < (sheepCount - 1); ++i) {
-			sheep = (SheepClass)Prefabs.CreateFromPrefab(PREFAB_TYPE.SHEEP);
+		for (; i < sheepCount - 1; ++i) {
+			SheepClass sheep = (SheepClass)Prefabs.CreateFromPrefab(PREFAB_TYPE.SHEEP);
 			sheep.transform.parent = GameLogic.GetTransform();
-			angle = (((i * 2f) / (sheepCount - 1)) * 3.1415927f);
-			sheep.transform.position = new UnityEngine.Vector3((float)UnityEngine.Mathf.Round((5 * UnityEngine.Mathf.Sin(angle))), CONST.sheepPosY, (float)UnityEngine.Mathf.Round((5 * UnityEngine.Mathf.Cos(angle))));
+			float angle = i * 2f / (sheepCount - 1) * Mathf.PI;
+			sheep.transform.position = new Vector3(Mathf.Round(5 * Mathf.Sin(angle)), CONST.sheepPosY, Mathf.Round(5 * Mathf.Cos(angle)));
 			sheep.Reset();
 			allSheeps[i] = sheep;
 		}
 		_playerSheep = (SheepClass)Prefabs.CreateFromPrefab(PREFAB_TYPE.SHEEP);
 		_playerSheep.transform.parent = GameLogic.GetTransform();
-		_playerSheep.transform.position = new UnityEngine.Vector3((float)0, CONST.sheepPosY, (float)0);
+		_playerSheep.transform.position = new Vector3(0, CONST.sheepPosY, 0);
 		_playerSheep.transform.Find("sheep_skin").renderer.material.mainTexture = Textures.Get(TEXTURE_TYPE.SHEEP_PLAYER);
-		UnityEngine.GameObject sightObject = (UnityEngine.GameObject)Prefabs.CreateFromPrefab(PREFAB_TYPE.SIGHT);
+		GameObject sightObject = (GameObject)Prefabs.CreateFromPrefab(PREFAB_TYPE.SIGHT);
 		sightObject.transform.parent = _playerSheep.transform;
-		sightObject.transform.localPosition = new UnityEngine.Vector3((float)0, 0.03f, 1.2f);
-		sightObject.transform.localScale = new UnityEngine.Vector3(0.5f, 0.5f, 0.5f);
+		sightObject.transform.localPosition = new Vector3(0, 0.03f, 1.2f);
+		sightObject.transform.localScale = new Vector3(0.5f, 0.5f, 0.5f);
 		_playerSheep.sight = sightObject;
 		_playerSheep.Reset();
 		allSheeps[i] = _playerSheep;
@@ -96,7 +93,7 @@ public class SheepClass : UnityEngine.MonoBehaviour
 
 	public virtual int GetLife()
 	{
-		return UnityEngine.Mathf.Max(0, life);
+		return Mathf.Max(0, life);
 	}
 
 	public virtual bool IsAlive()
@@ -104,10 +101,10 @@ public class SheepClass : UnityEngine.MonoBehaviour
 		return !isDead;
 	}
 
-	private static UnityEngine.Vector3 RandomVector()
+	private static Vector3 RandomVector()
 	{
-		float angle = (UnityEngine.Random.value * 3.1415927f * 2);
-		return new UnityEngine.Vector3(UnityEngine.Mathf.Sin(angle), (float)0, UnityEngine.Mathf.Cos(angle));
+		float angle = Random.value * Mathf.PI * 2;
+		return new Vector3(Mathf.Sin(angle), 0, Mathf.Cos(angle));
 	}
 
 	public virtual void Reset()
@@ -127,7 +124,7 @@ public class SheepClass : UnityEngine.MonoBehaviour
 	public virtual void Start()
 	{
 		this.Reset();
-		character = ((UnityEngine.CharacterController)this.GetComponent(typeof(UnityEngine.CharacterController)));
+		character = (CharacterController)GetComponent(typeof(CharacterController));
 		UpdateMaterial();
 	}
 
@@ -142,7 +139,7 @@ public class SheepClass : UnityEngine.MonoBehaviour
 		takenBomb = bomb;
 		takenBomb.isTaken = true;
 		anim.DropInHand();
-		_dih = true;
+		_droppedInHand = true;
 	}
 
 	public virtual void TakeBomb(BombClass bomb)
@@ -153,21 +150,21 @@ public class SheepClass : UnityEngine.MonoBehaviour
 		takenBomb = bomb;
 		takenBomb.isTaken = true;
 		anim.Take();
-		_dih = false;
+		_droppedInHand = false;
 		bomb.Take();
 	}
 
 	public virtual System.Collections.IEnumerator ThrowBomb()
 	{
-		_dih = false;
+		_droppedInHand = false;
 		anim.Throw();
-		yield return new UnityEngine.WaitForSeconds(0.25f);
-		if ((bool)(UnityEngine.Object)takenBomb) {
+		yield return new WaitForSeconds(0.25f);
+		if (takenBomb) {
 			takenBomb.StartThrowMove(velocity);
 			takenBomb.ownerSheep = this;
 			takenBomb = null;
 		}
-		if (!(changeDirDelay >= 0)) {
+		if (changeDirDelay < 0) {
 			velocity = -velocity;
 			changeDirDelay = CONST.changeDirDelay;
 		}
@@ -187,23 +184,23 @@ public class SheepClass : UnityEngine.MonoBehaviour
 
 	public virtual bool getAICanMove(BombClass canTakeBomb)
 	{
-		if (!(bool)(UnityEngine.Object)takenBomb) {
-			if ((bool)(UnityEngine.Object)canTakeBomb) {
-				if (!(canTakeBomb.timeTo <= CONST.minTakeTime)) {
+		if (!takenBomb) {
+			if (canTakeBomb) {
+				if (canTakeBomb.timeTo > CONST.minTakeTime) {
 					TakeBomb(canTakeBomb);
 				}
 			}
 		}
-		changeDirDelay -= UnityEngine.Time.deltaTime;
-		if ((bool)(UnityEngine.Object)takenBomb) {
-			if (!(canThrowTime > 0)) {
-				if (takenBomb.timeTo < CONST.minThrowTime || !(UnityEngine.Random.value >= CONST.throwDirectionProbability * UnityEngine.Time.deltaTime)) {
+		changeDirDelay -= Time.deltaTime;
+		if (takenBomb) {
+			if (canThrowTime <= 0) {
+				if (takenBomb.timeTo < CONST.minThrowTime || Random.value < CONST.throwDirectionProbability * Time.deltaTime) {
 					StartCoroutine_Auto(ThrowBomb());
 				}
 			}
 		}
-		if (!(UnityEngine.Random.value >= CONST.changeDirectionProbability * UnityEngine.Time.deltaTime)) {
-			if (!(changeDirDelay >= 0)) {
+		if (Random.value < CONST.changeDirectionProbability * Time.deltaTime) {
+			if (changeDirDelay < 0) {
 				changeDirDelay = CONST.changeDirDelay;
 				velocity = RandomVector();
 			}
@@ -213,36 +210,36 @@ public class SheepClass : UnityEngine.MonoBehaviour
 
 	public virtual bool getHumanCanMove(BombClass canTakeBomb)
 	{
-		if (!(bool)(UnityEngine.Object)cameraTransform)
-			cameraTransform = UnityEngine.Camera.main.transform;
+		if (!cameraTransform)
+			cameraTransform = Camera.main.transform;
 		if (fireButton.IsClick()) {
-			if ((bool)(UnityEngine.Object)takenBomb) {
-				if (!(canThrowTime > 0)) {
+			if (takenBomb) {
+				if (canThrowTime <= 0) {
 					PlayerProgress.ThrowBomb();
 					StartCoroutine_Auto(ThrowBomb());
 				}
 			} else {
-				if ((bool)(UnityEngine.Object)canTakeBomb)
+				if (canTakeBomb)
 					TakeBomb(canTakeBomb);
 			}
 		}
-		UnityEngine.GUITexture buttonTexture = (UnityEngine.GUITexture)fireButton.gui;
-		if ((bool)(UnityEngine.Object)canTakeBomb) {
+		GUITexture buttonTexture = (GUITexture)fireButton.gui;
+		if (canTakeBomb) {
 			buttonTexture.texture = Textures.Get(TEXTURE_TYPE.TAKE);
-			if ((bool)(UnityEngine.Object)sight)
+			if (sight)
 				sight.renderer.active = false;
 		} else {
-			if ((bool)(UnityEngine.Object)takenBomb && !(canThrowTime > 0)) {
+			if (takenBomb && canThrowTime <= 0) {
 				buttonTexture.texture = Textures.Get(TEXTURE_TYPE.THROW);
-				if ((bool)(UnityEngine.Object)sight)
+				if (sight)
 					sight.renderer.active = true;
 			} else {
 				buttonTexture.texture = Textures.Get(TEXTURE_TYPE.DISABLE);
-				if ((bool)(UnityEngine.Object)sight)
+				if (sight)
 					sight.renderer.active = false;
 			}
 		}
-		UnityEngine.Vector3 direction = new UnityEngine.Vector3(joystick.position.x, (float)0, joystick.position.y);
+		Vector3 direction = new Vector3(joystick.position.x, 0, joystick.position.y);
 		if (MyVector3.IsMagnitudeLess(direction, 0.2f)) {
 			return false;
 		} else {
@@ -260,34 +257,34 @@ public class SheepClass : UnityEngine.MonoBehaviour
 
 	public virtual void Update()
 	{
-		canThrowTime -= UnityEngine.Time.deltaTime;
-		if (!(bool)(UnityEngine.Object)joystick)
+		canThrowTime -= Time.deltaTime;
+		if (!joystick)
 			joystick = (GUIJoystickClass)GUIClass.GetGUIElementByMenuItem(MENU_ITEM.JOYSTICK, true);
-		if (!(bool)(UnityEngine.Object)fireButton)
+		if (!fireButton)
 			fireButton = (GUIButtonClass)GUIClass.GetGUIElementByMenuItem(MENU_ITEM.FIRE, true);
 		if (isDead) {
-			if (!(deadTime > 0)) {
-				UnityEngine.Vector3 position = transform.position;
+			if (deadTime <= 0) {
+				Vector3 position = transform.position;
 				position.y = CONST.sheepDeadPosY;
 				transform.position = position;
 				CheckForGameOver();
-				UnityEngine.Object.Destroy(this.gameObject);
+				Object.Destroy(this.gameObject);
 			} else {
-				deadTime -= UnityEngine.Time.deltaTime;
-				float height = ((((deadTime / CONST.deadTime) * (CONST.sheepPosY - CONST.sheepDeadPosY)) + CONST.sheepDeadPosY));
-				UnityEngine.Vector3 position = transform.position;
+				deadTime -= Time.deltaTime;
+				float height = deadTime / CONST.deadTime * (CONST.sheepPosY - CONST.sheepDeadPosY) + CONST.sheepDeadPosY;
+				Vector3 position = transform.position;
 				position.y = height;
 				transform.position = position;
 			}
 		} else {
 			BombClass bombClass = getCanTakeBomb();
-			if ((bool)(UnityEngine.Object)bombClass) {
+			if (bombClass) {
 				if (bombClass.mustTake) {
 					DropInHand(bombClass);
 					bombClass = null;
 				}
 			}
-			if ((bool)(UnityEngine.Object)takenBomb) {
+			if (takenBomb) {
 				if (!takenBomb.isVisible()) {
 					takenBomb = null;
 					anim.BoomInHands();
@@ -302,20 +299,20 @@ public class SheepClass : UnityEngine.MonoBehaviour
 			if (canMove) {
 				if (anim.CanMove()) {
 					float speedFactor = 1;
-					if (!(boostTime <= 0)) {
+					if (boostTime > 0) {
 						speedFactor *= CONST.boostMultiplier;
-						boostTime -= UnityEngine.Time.deltaTime;
+						boostTime -= Time.deltaTime;
 					} else {
 						boostTime = 0;
 						anim.Boost(false);
 					}
-					character.Move((((velocity * CONST.moveSpeed) * UnityEngine.Time.deltaTime) * speedFactor));
-					UnityEngine.Vector3 position = transform.position;
+					character.Move(velocity * CONST.moveSpeed * Time.deltaTime * speedFactor);
+					Vector3 position = transform.position;
 					position.y = CONST.sheepPosY;
 					transform.position = position;
-					float angle = (UnityEngine.Mathf.Atan2(velocity.x, velocity.z) * 57.29578f);
-					UnityEngine.Quaternion rotation = transform.rotation;
-					UnityEngine.Vector3 eulerAngles = rotation.eulerAngles;
+					float angle = Mathf.Atan2(velocity.x, velocity.z) * Mathf.Rad2Deg;
+					Quaternion rotation = transform.rotation;
+					Vector3 eulerAngles = rotation.eulerAngles;
 					eulerAngles.y = angle;
 					rotation.eulerAngles = eulerAngles;
 					transform.rotation = rotation;
@@ -326,28 +323,28 @@ public class SheepClass : UnityEngine.MonoBehaviour
 			} else {
 				anim.Stop();
 			}
-			if ((bool)(UnityEngine.Object)takenBomb) {
-				takenBomb.transform.position = ((transform.position + (transform.forward * CONST.takeOffset)));
-				UnityEngine.Vector3 bombPosition = takenBomb.transform.position;
+			if (takenBomb) {
+				takenBomb.transform.position = transform.position + transform.forward * CONST.takeOffset;
+				Vector3 bombPosition = takenBomb.transform.position;
 				bombPosition.y = 0;
 				takenBomb.transform.position = bombPosition;
-				if (_dih) {
-					UnityEngine.Vector3 bodyPosition = takenBomb.body.localPosition;
+				if (_droppedInHand) {
+					Vector3 bodyPosition = takenBomb.body.localPosition;
 					bodyPosition.y = CONST.takeHeight;
 					takenBomb.body.localPosition = bodyPosition;
 				} else {
-					if (!(canThrowTime <= 0.25f)) {
-						UnityEngine.Vector3 bodyPosition = takenBomb.body.localPosition;
+					if (canThrowTime > 0.25f) {
+						Vector3 bodyPosition = takenBomb.body.localPosition;
 						bodyPosition.y = CONST.bombRadius;
 						takenBomb.body.localPosition = bodyPosition;
 					} else {
-						if (!(canThrowTime <= 0)) {
-							float height = UnityEngine.Mathf.Lerp(CONST.takeHeight, CONST.bombRadius, ((canThrowTime / 7.5f) * 30f));
-							UnityEngine.Vector3 bodyPosition = takenBomb.body.localPosition;
+						if (canThrowTime > 0) {
+							float height = Mathf.Lerp(CONST.takeHeight, CONST.bombRadius, canThrowTime / 7.5f * 30f);
+							Vector3 bodyPosition = takenBomb.body.localPosition;
 							bodyPosition.y = height;
 							takenBomb.body.localPosition = bodyPosition;
 						} else {
-							UnityEngine.Vector3 bodyPosition = takenBomb.body.localPosition;
+							Vector3 bodyPosition = takenBomb.body.localPosition;
 							bodyPosition.y = CONST.takeHeight;
 							takenBomb.body.localPosition = bodyPosition;
 						}
@@ -361,26 +358,19 @@ public class SheepClass : UnityEngine.MonoBehaviour
 	{
 		while (BombClass.allBombs != null) {
 			yield return null;
-			SheepClass sheep = this;
 			BombClass result = null;
-			float minDist = (2 * CONST.takeBombRadius);
+			float minDist = 2 * CONST.takeBombRadius;
 			bool mustTake = false;
 			if (BombClass.allBombs == null || GameLogic.IsPause())
 				yield break;
-			int i = 0;
 			BombClass[] allBombs = BombClass.allBombs;
-			int allBombsLen = ((System.Array)allBombs).Length;
-			for (; i < allBombsLen; ++i) {
+			for (int i = 0; i < allBombs.Length; ++i) {
 				if (!allBombs[i].isVisible()) {
 					continue;
 				}
-				bool mustTake_ = mustTake;
-				if (!mustTake_) {
-					mustTake_ = allBombs[i].mustTake;
-				}
-				mustTake = mustTake_;
+				mustTake = mustTake || allBombs[i].mustTake;
 				if (allBombs[i].canTake && !allBombs[i].mustTake || allBombs[i].mustTake) {
-					UnityEngine.Vector3 rvec = (allBombs[i].transform.position - (sheep.transform.position + (sheep.transform.forward * (CONST.takeOffset * 0.5f))));
+					Vector3 rvec = allBombs[i].transform.position - (transform.position + transform.forward * (CONST.takeOffset * 0.5f));
 					rvec.y = 0;
 					if (MyVector3.IsMagnitudeLess(rvec, minDist) && MyVector3.IsMagnitudeLess(rvec, CONST.takeBombRadius)) {
 						minDist = rvec.magnitude;
@@ -388,13 +378,13 @@ public class SheepClass : UnityEngine.MonoBehaviour
 					}
 				}
 			}
-			sheep._bombThatCanTake = result;
+			_bombThatCanTake = result;
 		}
 	}
 
 	public virtual BombClass getCanTakeBomb()
 	{
-		if (BombClass.allBombs == null || (bool)(UnityEngine.Object)takenBomb)
+		if (BombClass.allBombs == null || takenBomb)
 			return null;
 		return _bombThatCanTake;
 	}
@@ -441,13 +431,13 @@ public class SheepClass : UnityEngine.MonoBehaviour
 		return taken;
 	}
 
-	public virtual MakeDamageResult MakeDamage(UnityEngine.Vector3 pos)
+	public virtual MakeDamageResult MakeDamage(Vector3 pos)
 	{
 		MakeDamageResult result = new MakeDamageResult(MAKE_DAMAGE_RESULT.DEFAULT, 0);
 		if (isDead) {
 			return result;
 		} else {
-			UnityEngine.Vector3 offset = (pos - transform.position);
+			Vector3 offset = (pos - transform.position);
 			offset.y = 0;
 			if (MyVector3.IsMagnitudeLess(offset, CONST.highGamageDist)) {
 				result.points = 2;
@@ -483,11 +473,11 @@ public class SheepClass : UnityEngine.MonoBehaviour
 	{
 		deadTime = CONST.deadTime;
 		isDead = true;
-		if ((bool)(UnityEngine.Object)takenBomb) {
+		if (takenBomb) {
 			StartCoroutine_Auto(ThrowBomb());
 		}
 		if (!IsBot()) {
-			UnityEngine.GUITexture buttonTexture = (UnityEngine.GUITexture)fireButton.gui;
+			GUITexture buttonTexture = (GUITexture)fireButton.gui;
 			buttonTexture.texture = Textures.Get(TEXTURE_TYPE.DISABLE);
 		}
 		anim.Death();
@@ -506,22 +496,19 @@ public class SheepClass : UnityEngine.MonoBehaviour
 		}
 	}
 
-	public virtual void OnControllerColliderHit(UnityEngine.ControllerColliderHit hit)
+	public virtual void OnControllerColliderHit(ControllerColliderHit hit)
 	{
 		if (!IsBot() || isDead)
 			return;
-		velocity = UnityEngine.Vector3.Reflect(velocity, hit.normal);
+		velocity = Vector3.Reflect(velocity, hit.normal);
 	}
 
 	public static void HideAll()
 	{
 		if (allSheeps != null) {
-			int i = 0;
-			SheepClass[] sheeps = allSheeps;
-			int count = ((System.Array)sheeps).Length;
-			for (; i < count; ++i) {
-				if ((bool)(UnityEngine.Object)sheeps[i])
-					sheeps[i].Hide();
+			for (int i = 0; i < allSheeps.Length; ++i) {
+				if (allSheeps[i])
+					allSheeps[i].Hide();
 			}
 		}
 	}
@@ -529,12 +516,9 @@ public class SheepClass : UnityEngine.MonoBehaviour
 	public static void UnhideAll()
 	{
 		if (allSheeps != null) {
-			int i = 0;
-			SheepClass[] sheeps = allSheeps;
-			int count = ((System.Array)sheeps).Length;
-			for (; i < count; ++i) {
-				if ((bool)(UnityEngine.Object)sheeps[i])
-					sheeps[i].Unhide();
+			for (int i = 0; i < allSheeps.Length; ++i) {
+				if (allSheeps[i])
+					allSheeps[i].Unhide();
 			}
 		}
 	}
@@ -544,11 +528,11 @@ public class SheepClass : UnityEngine.MonoBehaviour
 		if (gameObject.active) {
 			anim.Pause();
 			gameObject.active = false;
-			UnityEngine.GameObject shadow = transform.Find("shadow").gameObject;
+			GameObject shadow = transform.Find("shadow").gameObject;
 			shadow.active = false;
-			UnityEngine.GameObject skin = transform.Find("sheep_skin").gameObject;
+			GameObject skin = transform.Find("sheep_skin").gameObject;
 			skin.active = false;
-			if ((bool)(UnityEngine.Object)sight)
+			if (sight)
 				sight.gameObject.active = false;
 		}
 	}
@@ -557,11 +541,11 @@ public class SheepClass : UnityEngine.MonoBehaviour
 	{
 		if (!gameObject.active) {
 			gameObject.active = true;
-			UnityEngine.GameObject shadow = transform.Find("shadow").gameObject;
+			GameObject shadow = transform.Find("shadow").gameObject;
 			shadow.active = true;
-			UnityEngine.GameObject skin = transform.Find("sheep_skin").gameObject;
+			GameObject skin = transform.Find("sheep_skin").gameObject;
 			skin.active = true;
-			if ((bool)(UnityEngine.Object)sight)
+			if (sight)
 				sight.gameObject.active = true;
 			StartCoroutine_Auto(SetBombCanTake());
 		}

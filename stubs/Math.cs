@@ -140,6 +140,8 @@ namespace UnityEngine
 
 	public static class Mathf
 	{
+		public const float PI = 3.1415927f;
+		public const float Rad2Deg = 57.29578f;
 		public static float Floor(float f) { return (float)Math.Floor(f); }
 		public static float Ceil(float f) { return (float)Math.Ceiling(f); }
 		public static float Round(float f) { return (float)Math.Round(f); }
