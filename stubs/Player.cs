@@ -269,14 +269,3 @@ namespace UnityScript.Lang
 		public int length { get { return Count; } }
 	}
 }
-
-namespace Boo.Lang.Runtime
-{
-	// Stand-in for the Boo runtime helpers that converted UnityScript code calls.
-	public static class RuntimeServices
-	{
-		public static string op_Addition(string lhs, object rhs) { return lhs + rhs; }
-
-		public static object Coerce(object value, System.Type toType) { return toType == typeof(string) ? value?.ToString() : System.Convert.ChangeType(value, toType); }
-	}
-}

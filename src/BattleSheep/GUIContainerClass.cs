@@ -1,5 +1,4 @@
 using System;
-using Boo.Lang.Runtime;
 using UnityEngine;
 
 [System.Serializable]
@@ -16,22 +15,16 @@ public class GUIContainerClass : MonoBehaviour
 
     public static GUIContainerClass Create(MENU_ITEM_CONTAINER menuItemContainer, Texture texture, bool fit)
     {
-        GUIContainerClass result;
-
         if (texture){
-            return Create(menuItemContainer, texture, new Vector2( (float)(Screen.width-texture.width), (float)(Screen.height-texture.height)), fit);
+            return Create(menuItemContainer, texture, new Vector2(Screen.width-texture.width, Screen.height-texture.height), fit);
         } 
 
-        object obj = Create(menuItemContainer, texture, new Vector2(0, 0), fit);
-
-        result = (GUIContainerClass) obj;
-        return result;
+        return Create(menuItemContainer, texture, new Vector2(0, 0), fit);
     }
 
     public static GUIContainerClass Create(MENU_ITEM_CONTAINER menuItemContainer, Texture texture, Vector2 size, bool fit)
     {
-        GUIContainerClass result;
-        GameObject go = new GameObject(RuntimeServices.op_Addition(namePrefix, menuItemContainer));
+        GameObject go = new GameObject(namePrefix + menuItemContainer);
 
         go.transform.position = new Vector3(0.5f, 0.5f, 0);
 
@@ -48,56 +41,35 @@ public class GUIContainerClass : MonoBehaviour
             }
             else
             {
-				float f2 = go.transform.localScale.x ;
-				Vector3 position = go.transform.localScale ;
-				float f3 = (  ( (float)(Screen.height) )/( (float)(Screen.width) )) * 1024f / 768f;
-				float f1 = f2 * f3;
-				
-				Vector3 vector3 = new Vector3(f1, position.y, position.z);
-				
-				go.transform.localScale = vector3;
+				Vector3 scale = go.transform.localScale;
+				go.transform.localScale = new Vector3(scale.x * ((float)Screen.height / Screen.width * 1024f / 768f), scale.y, scale.z);
                 
             }
         }
             
-        go.AddComponent(typeof(GUIContainerClass));
-
-        GUIContainerClass containerClass = (GUIContainerClass)go.GetComponent(typeof(GUIContainerClass));
+        GUIContainerClass containerClass = (GUIContainerClass)go.AddComponent(typeof(GUIContainerClass));
 
         containerClass.menuItemContainer = menuItemContainer;
 
-        result = containerClass;
-        return result;
+        return containerClass;
     }
 
     public static GUIContainerClass Create(MENU_ITEM_CONTAINER menuItemContainer)
     {
-        GUIContainerClass result;
-        object obj = Create(menuItemContainer, (Texture) null);
-
-        result = (GUIContainerClass) obj;
-        return result;
+        return Create(menuItemContainer, (Texture) null);
     }
 
     public virtual void Reset()
     {
         _GUIElements = GetComponentsInChildren(typeof(GUIElementClass), true);
-        Component[] _GUIElements1 = _GUIElements;
-        int num5 = _GUIElements1.Length;
-        for (int i = 0; i < num5; i++ ) {
-            GUIElementClass component = (GUIElementClass)_GUIElements1[i];
-
+        foreach (GUIElementClass component in _GUIElements) {
             component.Reset();
         }
     }
 
     public virtual void Hide()
     {
-        Component[] _GUIElements1 = _GUIElements;
-        int num6 = _GUIElements1.Length;
-        for (int i = 0; i < num6; i++ ) {
-            GUIElementClass component = (GUIElementClass)_GUIElements1[i];
-
+        foreach (GUIElementClass component in _GUIElements) {
             component.Hide();
         }
 
@@ -106,11 +78,7 @@ public class GUIContainerClass : MonoBehaviour
 
     public virtual void Unhide()
     {
-        Component[] _GUIElements1 = _GUIElements;
-        int num8 = _GUIElements1.Length;
-        for (int i = 0; i < num8; i++ ) {
-            GUIElementClass component = (GUIElementClass)_GUIElements1[i];
-
+        foreach (GUIElementClass component in _GUIElements) {
             component.Unhide();
         }
 
@@ -119,43 +87,26 @@ public class GUIContainerClass : MonoBehaviour
 
     public virtual GUIElementClass AddElement(GUIElementClass guiElement)
     {
-        GUIElementClass result;
         Helper.ScaleElement(guiElement);
         guiElement.transform.parent = transform;
-        result = guiElement;
-        return result;
+        return guiElement;
     }
 
     public virtual GUIElementClass GetGUIElementByMenuItem(MENU_ITEM menuItem)
     {
-        GUIElementClass result;
-        Component[] _GUIElements1 = _GUIElements;
-        int num3 = _GUIElements1.Length;
-        int i = 0;
-        while (i < num3) {
-            GUIElementClass component = (GUIElementClass)_GUIElements1[i];
-
+        foreach (GUIElementClass component in _GUIElements) {
             if (component.menuItem == menuItem) {
-                result = component;
-                return result;
-            }
-            else {
-                i++;
+                return component;
             }
         }
 
-        result = null;
-        return result;
+        return null;
     }
 
     public virtual void Delete()
     {
         if (_GUIElements != null) {
-            Component[] _GUIElements1 = _GUIElements;
-            int num10 = _GUIElements1.Length;
-            for (int i = 0; i < num10; i++ ) {
-                GUIElementClass component = (GUIElementClass)_GUIElements1[i];
-
+            foreach (GUIElementClass component in _GUIElements) {
                 component.Delete();
             }
         }

@@ -61,13 +61,7 @@ public class Console : MonoBehaviour
             if (i + startNumber >= consoleContent.length)
                 break; // No more messages to show
 
-            object obj = consoleContent[i + startNumber];
-
-            if (!(obj is string))
-                obj = Boo.Lang.Runtime.RuntimeServices.Coerce(
-                    obj,
-                    typeof(string));
-            string str = (string)obj;
+            string str = (string)consoleContent[i + startNumber];
 
             // Shadow
             GUI.contentColor = new Color(0, 0, 0, 0.5f);
