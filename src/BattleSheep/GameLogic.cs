@@ -25,9 +25,7 @@ public class GameLogic : MonoBehaviour
             _gameLogic = (GameLogic) FindObjectOfType(typeof(GameLogic));
         }
 
-        GameLogic result;
-        result = _gameLogic;
-        return result;
+        return _gameLogic;
     }
 
 	static GAME_STATE _gameState;
@@ -37,11 +35,7 @@ public class GameLogic : MonoBehaviour
   
     public static Transform GetTransform()
     {
-        Transform result;
-        GameLogic gameObject = GetObject();
-
-        result = gameObject.transform;
-        return result;
+        return GetObject().transform;
     }
 
     public static void GameOver(int points, int kills)
@@ -115,8 +109,8 @@ public class GameLogic : MonoBehaviour
         SheepClass.Reset(Levels.all[_currentLevelNumber].sheepCount);
         BonusClass.Reset();
         SetVolumes(soundSpinner.value, musicSpinner.value);
-		if (!_fragsGIU) _fragsGIU = (GUILabelClass)GUIClass.GetGUIElementByMenuItem(MENU_ITEM.FRAGS, true);
-		if (_fragsGIU) _fragsGIU.SetText(_points.ToString("000000"));
+		if (!_fragsGUI) _fragsGUI = (GUILabelClass)GUIClass.GetGUIElementByMenuItem(MENU_ITEM.FRAGS, true);
+		if (_fragsGUI) _fragsGUI.SetText(_points.ToString("000000"));
 	}
 
     public static void SetVolumes(float sound, float music)
@@ -137,9 +131,9 @@ public class GameLogic : MonoBehaviour
 
     static void ChangeMusic(bool isGame)
     {
-        GameLogic gameObject = GetObject();
-        if (isGame) gameObject.audio.clip = gameObject.gameMusic; else gameObject.audio.clip = gameObject.menuMusic;
-        gameObject.audio.Play();
+        GameLogic gameLogic = GetObject();
+        if (isGame) gameLogic.audio.clip = gameLogic.gameMusic; else gameLogic.audio.clip = gameLogic.menuMusic;
+        gameLogic.audio.Play();
     }
 
 	public static bool IsPause(){
@@ -223,30 +217,30 @@ public class GameLogic : MonoBehaviour
         Texture[] tutorialPageTexture = null;
 		switch (menuItem) {
 			case MENU_ITEM.SKIP:
-				if (diff==0) SetState(GAME_STATE.DIFFICULTY); //difficulty menu
+				if (diff==(int)DIFF.DEFAULT) SetState(GAME_STATE.DIFFICULTY); //difficulty menu
 				else StartGame( (diff-1)*3 ); //start game
 				break;
 			case MENU_ITEM.START_GAME:
-				if (diff==0) {	//if not diff set
+				if (diff==(int)DIFF.DEFAULT) {	//if not diff set
 					SetState(GAME_STATE.TUTORIAL);	//show tutorial
 				} else { 		//else
 					StartGame( (diff-1)*3 ); //start game from level (diff-1)*3
 				}
 				break;
 			case MENU_ITEM.EASY:
-				diff = 1;
+				diff = (int)DIFF.EASY;
                 PlayerPrefs.SetInt("level_diff", diff);
 				StartGame( (diff-1)*3 );
                 BattleSheepGUIClass.UpdateDiff(diff);
                 break;
 			case MENU_ITEM.MEDIUM:
-				diff = 2;
+				diff = (int)DIFF.MEDIUM;
                 PlayerPrefs.SetInt("level_diff", diff);
 				StartGame( (diff-1)*3 );
                 BattleSheepGUIClass.UpdateDiff(diff);
                 break;
 			case MENU_ITEM.HARD:
-				diff = 3;
+				diff = (int)DIFF.HARD;
                 PlayerPrefs.SetInt("level_diff", diff);
 				StartGame( (diff-1)*3 );
                 BattleSheepGUIClass.UpdateDiff(diff);
@@ -281,17 +275,17 @@ public class GameLogic : MonoBehaviour
 				SetState(GAME_STATE.MENU);
 				break;
 			case MENU_ITEM.O_EASY:
-				diff = 1;
+				diff = (int)DIFF.EASY;
                 PlayerPrefs.SetInt("level_diff", diff);
 				BattleSheepGUIClass.UpdateDiff(diff);
 				break;
 			case MENU_ITEM.O_MEDIUM:
-				diff = 2;
+				diff = (int)DIFF.MEDIUM;
                 PlayerPrefs.SetInt("level_diff", diff);
 				BattleSheepGUIClass.UpdateDiff(diff);
 				break;
 			case MENU_ITEM.O_HARD:
-				diff = 3;
+				diff = (int)DIFF.HARD;
                 PlayerPrefs.SetInt("level_diff", diff);
 				BattleSheepGUIClass.UpdateDiff(diff);
 				break;
@@ -335,8 +329,8 @@ public class GameLogic : MonoBehaviour
         SetState(GAME_STATE.MENU);
     }
 
-	static GUILabelClass _timeGIU;
-	static GUILabelClass _fragsGIU;
+	static GUILabelClass _timeGUI;
+	static GUILabelClass _fragsGUI;
 	static GUILabelClass _messageGUI;
 	static GUIButtonClass _message_bGUI;
 	static float _messageTime;
@@ -369,7 +363,7 @@ public class GameLogic : MonoBehaviour
 		if (Input.GetKeyDown("return")){
 			switch (_gameState) {
 				case GAME_STATE.MENU:
-					if (diff==0) {
+					if (diff==(int)DIFF.DEFAULT) {
 						SetState(GAME_STATE.TUTORIAL);
 					} else { 
 						StartGame( (diff-1)*3 ); 
@@ -381,12 +375,12 @@ public class GameLogic : MonoBehaviour
 
 		if (_gameState != GAME_STATE.GAME) return;
 
-		if (!_timeGIU) _timeGIU = (GUILabelClass)GUIClass.GetGUIElementByMenuItem(MENU_ITEM.TIME, true);
+		if (!_timeGUI) _timeGUI = (GUILabelClass)GUIClass.GetGUIElementByMenuItem(MENU_ITEM.TIME, true);
 
 
 		_levelTime -= Time.deltaTime;
 		if (_levelTime<=0) _levelTime = 0;
-		if (_timeGIU) _timeGIU.SetText( Mathf.Floor(_levelTime/60).ToString("00") + ":" + Mathf.Floor(_levelTime%60).ToString("00"));
+		if (_timeGUI) _timeGUI.SetText( Mathf.Floor(_levelTime/60).ToString("00") + ":" + Mathf.Floor(_levelTime%60).ToString("00"));
 
 		if (!_messageGUI) _messageGUI = (GUILabelClass)GUIClass.GetGUIElementByMenuItem(MENU_ITEM.MESSAGE, true);
 		if (!_message_bGUI) _message_bGUI = (GUIButtonClass)GUIClass.GetGUIElementByMenuItem(MENU_ITEM.MESSAGE_B, true);
@@ -402,7 +396,7 @@ public class GameLogic : MonoBehaviour
 	
 	public static void ShowMessage(int addPonts, int addKills, int addEnjured) {
 		
-		_points += (int) (addPonts*1000*(_currentLevelNumber+1));
+		_points += addPonts*1000*(_currentLevelNumber+1);
 		
 		string message = addKills + ".______" + addEnjured;
 		if (_messageGUI) {
@@ -411,7 +405,7 @@ public class GameLogic : MonoBehaviour
 			_message_bGUI.guiTexture.enabled = true;
 		}
 		
-		if (!_fragsGIU) _fragsGIU = (GUILabelClass)GUIClass.GetGUIElementByMenuItem(MENU_ITEM.FRAGS, true);
-		if (_fragsGIU) _fragsGIU.SetText(_points.ToString("000000"));
+		if (!_fragsGUI) _fragsGUI = (GUILabelClass)GUIClass.GetGUIElementByMenuItem(MENU_ITEM.FRAGS, true);
+		if (_fragsGUI) _fragsGUI.SetText(_points.ToString("000000"));
 	}
 }

@@ -136,7 +136,7 @@ public class BattleSheepGUIClass : GUIClass {
 	}
 	
 	public static void Reset() {
-		iPadFlag = PlayerPrefs.GetString("iPad", "no") == "yes" ? true : false;
+		iPadFlag = PlayerPrefs.GetString("iPad", "no") == "yes";
 		
 		if(iPadFlag) BattleSheepGUIObject().iPad();
 		CreateMenu();
@@ -241,7 +241,7 @@ public class BattleSheepGUIClass : GUIClass {
 ////////////////////////////////////////////////////////
 		
 ////////////////////////////////////////////////////////gameMenu
-		GUIContainerClass gameMenuContainer = GUIClass.AddContainer(MENU_ITEM_CONTAINER.GAME_MENU, (Texture)null);
+		GUIContainerClass gameMenuContainer = GUIClass.AddContainer(MENU_ITEM_CONTAINER.GAME_MENU, null);
 		if(!iPadFlag) {
 			gameMenuContainer.AddElement(GUIButtonClass.Create(new Vector2(0.08f, 0.885f), new Vector2(64, 64), Textures.Get(TEXTURE_TYPE.PAUSE), MENU_ITEM.PAUSE, new Color(0.5f, 0.5f, 0.5f, 0.35f)));
 			gameMenuContainer.AddElement(GUIButtonClass.Create(new Vector2(0.88f, 0.17f), new Vector2(64, 64), Textures.Get(TEXTURE_TYPE.DISABLE), MENU_ITEM.FIRE, new Color(0.5f, 0.5f, 0.5f, 0.35f)));
@@ -258,17 +258,15 @@ public class BattleSheepGUIClass : GUIClass {
 			GUIButtonClass fireBtn = GUIButtonClass.Create(new Vector2(0.99f, 0.18f), new Vector2(280, 280), Textures.Get(TEXTURE_TYPE.DISABLE), MENU_ITEM.FIRE, new Color(0.5f, 0.5f, 0.5f, 0.35f));
 			
 			gameMenuContainer.AddElement(fireBtn);
-			float xx = 1 - 0.18f * Screen.height / Screen.width;
 			Vector3 firePosition = fireBtn.transform.position;
-			firePosition.x = xx;
+			firePosition.x = 1 - 0.18f * Screen.height / Screen.width;
 			fireBtn.transform.position = firePosition;
 			
 			GUIJoystickClass joyStickBtn = GUIJoystickClass.Create(new Vector2(0.01f, 0.18f), new Vector2(180, 180), Textures.Get(TEXTURE_TYPE.JOYSTICK), MENU_ITEM.JOYSTICK);
 			gameMenuContainer.AddElement(joyStickBtn);
 			
-			xx = 0.18f * Screen.height / Screen.width;
 			Vector3 joyStickPosition = joyStickBtn.transform.position;
-			joyStickPosition.x = xx;
+			joyStickPosition.x = 0.18f * Screen.height / Screen.width;
 			joyStickBtn.transform.position = joyStickPosition;
 			
 			gameMenuContainer.AddElement(GUIButtonClass.Create(new Vector2(0.86f, 0.87f), new Vector2(51, 51), BattleSheepGUIObject().timeTexture, MENU_ITEM.DEFAULT, new Color(0.5f, 0.5f, 0.5f, 0.35f)));
@@ -395,13 +393,13 @@ public class BattleSheepGUIClass : GUIClass {
 			be[1] = GUIClass.GetGUIElementByMenuItem(MENU_ITEM.O_MEDIUM, true);
 			be[2] = GUIClass.GetGUIElementByMenuItem(MENU_ITEM.O_HARD, true);
 		
-		if(diff == 1) be[0].guiTexture.texture = BattleSheepGUIObject().miaEasyTexture;
+		if(diff == (int)DIFF.EASY) be[0].guiTexture.texture = BattleSheepGUIObject().miaEasyTexture;
 		else be[0].guiTexture.texture = BattleSheepGUIObject().miiEasyTexture;
 		
-		if(diff == 2) be[1].guiTexture.texture = BattleSheepGUIObject().miaMediumTexture;
+		if(diff == (int)DIFF.MEDIUM) be[1].guiTexture.texture = BattleSheepGUIObject().miaMediumTexture;
 		else be[1].guiTexture.texture = BattleSheepGUIObject().miiMediumTexture;
 		
-		if(diff == 3) be[2].guiTexture.texture = BattleSheepGUIObject().miaHardTexture;
+		if(diff == (int)DIFF.HARD) be[2].guiTexture.texture = BattleSheepGUIObject().miaHardTexture;
 		else be[2].guiTexture.texture = BattleSheepGUIObject().miiHardTexture;
 	}
 }
