@@ -71,15 +71,15 @@ using UnityEngine;
 		
 		static void ResetProgress() {
 			_levelPoints = 0;
-			_mustUnlockAchievements = new int[30];
-			_wasUnlockAchievements = new int[30];
+			_mustUnlockAchievements = new int[(int)ACHIEVEMENT.COUNT];
+			_wasUnlockAchievements = new int[(int)ACHIEVEMENT.COUNT];
 			int idx = 0;
-			while (idx < 30) {
+			while (idx < (int)ACHIEVEMENT.COUNT) {
 				_mustUnlockAchievements[idx] = 0;
 				_wasUnlockAchievements[idx] = 0;
 				idx = idx + 1;
 			}
-			_mustUnlockAchievements[0] = 1;
+			_mustUnlockAchievements[(int)ACHIEVEMENT.CONGRATULATION] = 1;
 			
 			_killEnemyCount = 0;
 			_throwBombCount = 0;
@@ -87,11 +87,11 @@ using UnityEngine;
 
 		}
 		
-		static string GetMustUnlockAcnievemetKey(int achievement) {
+		static string GetMustUnlockAchievementKey(int achievement) {
 			return MUST_UNLOCK_ACHIEVEMENT_PREFIX_KEY + achievement;
 		}
 		
-		static string GetWasUnlockAcnievemetKey(int achievement) {
+		static string GetWasUnlockAchievementKey(int achievement) {
 			return WAS_UNLOCK_ACHIEVEMENT_PREFIX_KEY + achievement;
 		}
 		
@@ -116,9 +116,9 @@ using UnityEngine;
 		static void SaveProgress() {
 			PlayerPrefs.SetInt(LEVEL_POINTS_KEY, _levelPoints);
 			int idx = 0;
-			while (idx < 30) {
-				PlayerPrefs.SetInt(GetMustUnlockAcnievemetKey(idx), _mustUnlockAchievements[idx]);
-				PlayerPrefs.SetInt(GetWasUnlockAcnievemetKey(idx), _wasUnlockAchievements[idx]);
+			while (idx < (int)ACHIEVEMENT.COUNT) {
+				PlayerPrefs.SetInt(GetMustUnlockAchievementKey(idx), _mustUnlockAchievements[idx]);
+				PlayerPrefs.SetInt(GetWasUnlockAchievementKey(idx), _wasUnlockAchievements[idx]);
 				idx = idx + 1;
 			}
 			
@@ -130,12 +130,12 @@ using UnityEngine;
 		static void LoadProgress() {
 			_levelPoints = PlayerPrefs.GetInt(LEVEL_POINTS_KEY, 0);
 			int idx = 0;
-			while (idx < 30) {
-				_mustUnlockAchievements[idx] = PlayerPrefs.GetInt(GetMustUnlockAcnievemetKey(idx), 0);
-				_wasUnlockAchievements[idx] = PlayerPrefs.GetInt(GetWasUnlockAcnievemetKey(idx), 0);
+			while (idx < (int)ACHIEVEMENT.COUNT) {
+				_mustUnlockAchievements[idx] = PlayerPrefs.GetInt(GetMustUnlockAchievementKey(idx), 0);
+				_wasUnlockAchievements[idx] = PlayerPrefs.GetInt(GetWasUnlockAchievementKey(idx), 0);
 				idx = idx + 1;
 			}
-			_mustUnlockAchievements[0] = 1;
+			_mustUnlockAchievements[(int)ACHIEVEMENT.CONGRATULATION] = 1;
 			_killEnemyCount = PlayerPrefs.GetInt(KILL_ENEMY_COUNT_KEY, 0);
 			_throwBombCount = PlayerPrefs.GetInt(THROW_BOMB_COUNT_KEY, 0);
 			_sessionsCount = PlayerPrefs.GetInt(SESSION_COUNT_KEY, 0);
@@ -179,7 +179,7 @@ using UnityEngine;
 		}
 
 		static void UnlockNextAchievement() {
-			if(_currentAchievementsToUnlock >= 30) {
+			if(_currentAchievementsToUnlock >= (int)ACHIEVEMENT.COUNT) {
 				_unlockingAchievementsFlag = false;
 				SaveProgress();
 			} else {
@@ -207,19 +207,19 @@ using UnityEngine;
 		public static void GameOver(int points, int killsCount, int levelsCount) {
 			Console.AddMessage("Complete level " + points);
 			_levelPoints = Mathf.Max(points, _levelPoints);
-			if (killsCount >= 5) _mustUnlockAchievements[8] = 1; 
-			if (killsCount >= 10) _mustUnlockAchievements[9] = 1;
-			if (killsCount >= 15) _mustUnlockAchievements[10] = 1;
-			if (killsCount >= 25) _mustUnlockAchievements[11] = 1;
-			if (levelsCount >= 5) _mustUnlockAchievements[12] = 1;
-			if (levelsCount >= 10) _mustUnlockAchievements[13] = 1;
-			if (levelsCount >= 20) _mustUnlockAchievements[14] = 1;
-			if (levelsCount >= 50) _mustUnlockAchievements[15] = 1;
+			if (killsCount >= 5) _mustUnlockAchievements[(int)ACHIEVEMENT.MURDERER] = 1; 
+			if (killsCount >= 10) _mustUnlockAchievements[(int)ACHIEVEMENT.WARRIOR] = 1;
+			if (killsCount >= 15) _mustUnlockAchievements[(int)ACHIEVEMENT.VETERAN] = 1;
+			if (killsCount >= 25) _mustUnlockAchievements[(int)ACHIEVEMENT.COOL] = 1;
+			if (levelsCount >= 5) _mustUnlockAchievements[(int)ACHIEVEMENT.DODGY] = 1;
+			if (levelsCount >= 10) _mustUnlockAchievements[(int)ACHIEVEMENT.TENACIOUS] = 1;
+			if (levelsCount >= 20) _mustUnlockAchievements[(int)ACHIEVEMENT.LUCKY] = 1;
+			if (levelsCount >= 50) _mustUnlockAchievements[(int)ACHIEVEMENT.SUPERSHEEP] = 1;
 			_sessionsCount++;
-			if (_sessionsCount >= 1) _mustUnlockAchievements[26] = 1;
-			if (_sessionsCount >= 5) _mustUnlockAchievements[27] = 1;
-			if (_sessionsCount >= 10) _mustUnlockAchievements[28] = 1;
-			if (_sessionsCount >= 15) _mustUnlockAchievements[29] = 1;
+			if (_sessionsCount >= 1) _mustUnlockAchievements[(int)ACHIEVEMENT.RECRUIT] = 1;
+			if (_sessionsCount >= 5) _mustUnlockAchievements[(int)ACHIEVEMENT.SERGANT] = 1;
+			if (_sessionsCount >= 10) _mustUnlockAchievements[(int)ACHIEVEMENT.CAPTAIN] = 1;
+			if (_sessionsCount >= 15) _mustUnlockAchievements[(int)ACHIEVEMENT.COLONEL] = 1;
 			SaveProgress();
 			StartSubmitHighScore();
 		}
@@ -227,20 +227,20 @@ using UnityEngine;
 		public static void TakeBonusOnLevelCount(int value) {
 		    bool newAchievement = false;
 			if (value >= 5) {
-			    _mustUnlockAchievements[1] = 1;
-			    if (_wasUnlockAchievements[1] == 0) {
+			    _mustUnlockAchievements[(int)ACHIEVEMENT.SCAVENGER] = 1;
+			    if (_wasUnlockAchievements[(int)ACHIEVEMENT.SCAVENGER] == 0) {
 			        newAchievement = true;
 			    }
 			}
 			if (value >= 10) {
-			    _mustUnlockAchievements[2] = 1;
-			    if (_wasUnlockAchievements[2] == 0) {
+			    _mustUnlockAchievements[(int)ACHIEVEMENT.GREEDLY] = 1;
+			    if (_wasUnlockAchievements[(int)ACHIEVEMENT.GREEDLY] == 0) {
 			        newAchievement = true;
 			    }
 			}
 			if (value >= 20) {
-			    _mustUnlockAchievements[3] = 1;
-			    if (_wasUnlockAchievements[3] == 0) {
+			    _mustUnlockAchievements[(int)ACHIEVEMENT.COLLECTOR] = 1;
+			    if (_wasUnlockAchievements[(int)ACHIEVEMENT.COLLECTOR] == 0) {
 			        newAchievement = true;
 			    }
 			}
@@ -255,47 +255,47 @@ using UnityEngine;
 
 		    bool newAchievement = false;
 			if (_killEnemyCount >= 10) {
-			    _mustUnlockAchievements[4] = 1;
-			    if (_wasUnlockAchievements[4] == 0) {
+			    _mustUnlockAchievements[(int)ACHIEVEMENT.SEVERE] = 1;
+			    if (_wasUnlockAchievements[(int)ACHIEVEMENT.SEVERE] == 0) {
 			        newAchievement = true;
 			    }
 			}
 			if (_killEnemyCount >= 25) {
-			    _mustUnlockAchievements[5] = 1;
-			    if (_wasUnlockAchievements[5] == 0) {
+			    _mustUnlockAchievements[(int)ACHIEVEMENT.DANGEROUS] = 1;
+			    if (_wasUnlockAchievements[(int)ACHIEVEMENT.DANGEROUS] == 0) {
 			        newAchievement = true;
 			    }
 			}
 			if (_killEnemyCount >= 50) {
-			    _mustUnlockAchievements[6] = 1;
-			    if (_wasUnlockAchievements[6] == 0) {
+			    _mustUnlockAchievements[(int)ACHIEVEMENT.FURIOUSLY] = 1;
+			    if (_wasUnlockAchievements[(int)ACHIEVEMENT.FURIOUSLY] == 0) {
 			        newAchievement = true;
 			    }
 			}
 			if (_killEnemyCount >= 100) {
-			    _mustUnlockAchievements[7] = 1;
-			    if (_wasUnlockAchievements[7] == 0) {
+			    _mustUnlockAchievements[(int)ACHIEVEMENT.RUTHLESSLY] = 1;
+			    if (_wasUnlockAchievements[(int)ACHIEVEMENT.RUTHLESSLY] == 0) {
 			        newAchievement = true;
 			    }
 			}
 
 			if (value >= 1) {
-			    _mustUnlockAchievements[16] = 1;
-			    if (_wasUnlockAchievements[16] == 0) {
+			    _mustUnlockAchievements[(int)ACHIEVEMENT.ENGINEERS] = 1;
+			    if (_wasUnlockAchievements[(int)ACHIEVEMENT.ENGINEERS] == 0) {
 			        newAchievement = true;
 			    }
 			}
 
 			if (value >= 2) {
-			    _mustUnlockAchievements[17] = 1;
-			    if (_wasUnlockAchievements[17] == 0) {
+			    _mustUnlockAchievements[(int)ACHIEVEMENT.SABOTEUR] = 1;
+			    if (_wasUnlockAchievements[(int)ACHIEVEMENT.SABOTEUR] == 0) {
 			        newAchievement = true;
 			    }
 			}
 
 			if (value >= 3) {
-			    _mustUnlockAchievements[18] = 1;
-			    if (_wasUnlockAchievements[18] == 0) {
+			    _mustUnlockAchievements[(int)ACHIEVEMENT.BOMBER] = 1;
+			    if (_wasUnlockAchievements[(int)ACHIEVEMENT.BOMBER] == 0) {
 			        newAchievement = true;
 			    }
 			}
@@ -308,20 +308,20 @@ using UnityEngine;
 		public static void CompleteLevelWithoutDamageCount(int value) {
 		    bool newAchievement = false;
 			if (value >= 1) {
-			    _mustUnlockAchievements[19] = 1;
-			    if (_wasUnlockAchievements[19] == 0) {
+			    _mustUnlockAchievements[(int)ACHIEVEMENT.ACCURATE] = 1;
+			    if (_wasUnlockAchievements[(int)ACHIEVEMENT.ACCURATE] == 0) {
 			        newAchievement = true;
 			    }
 			}
 			if (value >= 3) {
-			    _mustUnlockAchievements[20] = 1;
-			    if (_wasUnlockAchievements[20] == 0) {
+			    _mustUnlockAchievements[(int)ACHIEVEMENT.CAREFUL] = 1;
+			    if (_wasUnlockAchievements[(int)ACHIEVEMENT.CAREFUL] == 0) {
 			        newAchievement = true;
 			    }
 			}
 			if (value >= 5) {
-			    _mustUnlockAchievements[21] = 1;
-			    if (_wasUnlockAchievements[21] == 0) {
+			    _mustUnlockAchievements[(int)ACHIEVEMENT.UNBREAKABLE] = 1;
+			    if (_wasUnlockAchievements[(int)ACHIEVEMENT.UNBREAKABLE] == 0) {
 			        newAchievement = true;
 			    }
 			}
@@ -335,29 +335,29 @@ using UnityEngine;
 
 			bool newAchievement = false;
 			if (_throwBombCount >= 100) {
-			    _mustUnlockAchievements[22] = 1;
-			    if (_wasUnlockAchievements[22] == 0) {
+			    _mustUnlockAchievements[(int)ACHIEVEMENT.REBEL] = 1;
+			    if (_wasUnlockAchievements[(int)ACHIEVEMENT.REBEL] == 0) {
 			        newAchievement = true;
 			    }
 			}
 
 			if (_throwBombCount >= 250) {
-			    _mustUnlockAchievements[23] = 1;
-			    if (_wasUnlockAchievements[23] == 0) {
+			    _mustUnlockAchievements[(int)ACHIEVEMENT.TERRORISTS] = 1;
+			    if (_wasUnlockAchievements[(int)ACHIEVEMENT.TERRORISTS] == 0) {
 			        newAchievement = true;
 			    }
 			}
 
 			if (_throwBombCount >= 500) {
-			    _mustUnlockAchievements[24] = 1;
-			    if (_wasUnlockAchievements[24] == 0) {
+			    _mustUnlockAchievements[(int)ACHIEVEMENT.PEACEMAKER] = 1;
+			    if (_wasUnlockAchievements[(int)ACHIEVEMENT.PEACEMAKER] == 0) {
 			        newAchievement = true;
 			    }
 			}
 
 			if (_throwBombCount >= 1000) {
-			    _mustUnlockAchievements[25] = 1;
-			    if (_wasUnlockAchievements[25] == 0) {
+			    _mustUnlockAchievements[(int)ACHIEVEMENT.DEMOCRACY_BRINGER] = 1;
+			    if (_wasUnlockAchievements[(int)ACHIEVEMENT.DEMOCRACY_BRINGER] == 0) {
 			        newAchievement = true;
 			    }
 			}
