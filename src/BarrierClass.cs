@@ -16,25 +16,24 @@ public class BarrierClass : MonoBehaviour {
 		UnityScript.Lang.Array otherBarriers = new UnityScript.Lang.Array();
 		otherBarriers.Add(new Vector3(0,0,0));
 		for (int i=0; i<barrierCount; i++) {
-			int rnd = (int)Mathf.Floor(Random.value*2);
-			PREFAB_TYPE barrierType = (PREFAB_TYPE)rnd;
+			PREFAB_TYPE barrierType = (PREFAB_TYPE)(int)Mathf.Floor(Random.value*2);
 			BarrierClass newBarrier = (BarrierClass)Prefabs.CreateFromPrefab(barrierType);
 			newBarrier.transform.parent = GameLogic.GetTransform();
-			bool newBarrierInvalid = false;
+			bool newBarrierValid = false;
 
-			while(!newBarrierInvalid)
+			while(!newBarrierValid)
 			{
 				newBarrier.transform.position = new Vector3(
-					Mathf.Ceil(Random.value*15)-8,
+					Mathf.Ceil(Random.value*CONST.fieldDimention)-8,
 					0, 
-					Mathf.Ceil(Random.value*15)-8);
+					Mathf.Ceil(Random.value*CONST.fieldDimention)-8);
 				Quaternion rotation = newBarrier.transform.localRotation;
 				rotation.eulerAngles = new Vector3(270, 360 * Random.value, 0);
 				newBarrier.transform.localRotation = rotation;
-				newBarrierInvalid = true;
+				newBarrierValid = true;
 				foreach(Vector3 barrier in otherBarriers)
 				{
-					if(Vector3.Distance(newBarrier.transform.position, barrier) < CONST.barrierBetween) newBarrierInvalid = false;
+					if(Vector3.Distance(newBarrier.transform.position, barrier) < CONST.barrierBetween) newBarrierValid = false;
 				}
 			}
 			otherBarriers.Add(newBarrier.transform.position);

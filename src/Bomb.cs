@@ -152,7 +152,7 @@ public class BombClass : MonoBehaviour {
 			return false;
 		}
 		int n = (int)(Random.value*3);
-		audio.clip = takeClip[n] as AudioClip;
+		audio.clip = takeClip[n];
 		audio.Play();
 		throwDist = 0;
 		explosionDist = 0;
@@ -164,7 +164,7 @@ public class BombClass : MonoBehaviour {
 		if(isTaken || (ownerSheep && ownerSheep.takenBomb == this)){
 			return false;
 		}
-		audio.clip = takeClip[3] as AudioClip;
+		audio.clip = takeClip[3];
 		audio.Play();
 		throwDist = 0;
 		explosionDist = 0;
@@ -196,7 +196,7 @@ public class BombClass : MonoBehaviour {
 			}
 			if(null != BarrierClass.allBarriers){
 				foreach(BarrierClass barrier in BarrierClass.allBarriers){
-					Transform barrierTransform = barrier.transform as Transform;
+					Transform barrierTransform = barrier.transform;
 					Vector3 barrierVector = transform.position - barrierTransform.position;
 					barrierVector.y = 0;
 					if(MyVector3.IsMagnitudeLess(barrierVector, 3*CONST.posRandom)) StartCountown();
@@ -230,13 +230,11 @@ public class BombClass : MonoBehaviour {
 				canTake = false;
 			}
 			//body down
-			float n = Mathf.Max(body.localPosition.y, CONST.bombRadius);
 			Vector3 v2 = body.localPosition;
-			v2.y = n;
+			v2.y = Mathf.Max(body.localPosition.y, CONST.bombRadius);
 			body.localPosition = v2;
-			int n2 = 0;
 			Vector3 v3 = transform.position;
-			v3.y = n2;
+			v3.y = 0;
 			transform.position = v3;
 		}
 	}
@@ -309,17 +307,17 @@ public class BombClass : MonoBehaviour {
 	void ChangeColor(){
 		if(timeTo > 5f) {
 			if(col != 1){
-				body.renderer.material = _materials[0] as Material;
+				body.renderer.material = _materials[0];
 				col = 1;
 			}
 		}else if(timeTo > 1f){
 			if(col != 2){
-				body.renderer.material = _materials[1] as Material;
+				body.renderer.material = _materials[1];
 				col = 2;
 			}
 		}else{
 			if(col != 3){
-				body.renderer.material = _materials[2] as Material;
+				body.renderer.material = _materials[2];
 				col = 3;
 			}
 		}

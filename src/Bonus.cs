@@ -74,14 +74,14 @@ public class BonusClass : MonoBehaviour {
 		bool ok = false;
 		while(!ok){
 			transform.position = new Vector3(
-				Mathf.Ceil(Random.value*15) - 8,
+				Mathf.Ceil(Random.value*CONST.fieldDimention) - 8,
 				CONST.bonusPosY,
-				Mathf.Ceil(Random.value*15) - 8
+				Mathf.Ceil(Random.value*CONST.fieldDimention) - 8
 			);
 			ok = true;
 			if(null != BarrierClass.allBarriers){
 				foreach(BarrierClass barrier in BarrierClass.allBarriers){
-					Transform barrierTransform = barrier.transform as Transform;
+					Transform barrierTransform = barrier.transform;
 					Vector3 barrierVector = transform.position - barrierTransform.position;
 					barrierVector.y = 0;
 					if(barrierVector.magnitude < 3*CONST.posRandom) ok = false;

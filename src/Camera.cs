@@ -7,9 +7,8 @@ public class CameraClass : MonoBehaviour {
 	public virtual void Update() {
 		Transform sheepTransform = SheepClass.GetPlayerSheepTransform();
 		if(!sheepTransform){
-			float n = 100f;
 			Vector3 v = transform.position;
-			v.x = n;
+			v.x = 100f;
 			transform.position = v;
 		}else{
 			Vector3 v = sheepTransform.position / (CONST.fieldDimention*2);

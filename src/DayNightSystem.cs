@@ -5,36 +5,32 @@ using System;
 public class DayNightSystem : MonoBehaviour
 {
 	public DayNightItem[] dayNightMaterials;
-	public UnityEngine.Light dayLight;
-	public UnityEngine.Light nightLight;
+	public Light dayLight;
+	public Light nightLight;
 	private static DayNightSystem _this;
 	public virtual void Awake()
 	{
-		DayNightSystem._this = this;
+		_this = this;
 	}
 	private static bool isDay = true;
 	public static void  SwitchToNight()
 	{
-		DayNightItem ua;
 		foreach (DayNightItem item in _this.dayNightMaterials)
 		{
-			ua = item;
-			ua.material.mainTexture = ua.nightTexture;
+			item.material.mainTexture = item.nightTexture;
 		}
 		_this.dayLight.gameObject.SetActive(false);
 		_this.nightLight.gameObject.SetActive(true);
-		DayNightSystem.isDay = false;
+		isDay = false;
 	}
 	public static void  SwitchToDay()
 	{
-		DayNightItem ua;
 		foreach (DayNightItem item in _this.dayNightMaterials)
 		{
-			ua = item;
-			ua.material.mainTexture = ua.dayTexture;
+			item.material.mainTexture = item.dayTexture;
 		}
 		_this.dayLight.gameObject.SetActive(true);
 		_this.nightLight.gameObject.SetActive(false);
-		DayNightSystem.isDay = true;
+		isDay = true;
 	}
 }
