@@ -3,7 +3,7 @@ using UnityEngine;
 using Xunit;
 using static Play;
 
-// The rules the jobs rest on: damage, bonuses, progress and the two animation controllers.
+// The rules the game rests on: damage, bonuses, progress and the two animation controllers.
 public class RuleTests
 {
 	[Fact]

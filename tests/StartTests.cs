@@ -1,7 +1,7 @@
 using System.Linq;
 using Xunit;
 
-// Jobs that need a fresh start: the example runs as its own process with its own PlayerPrefs file.
+// What needs a fresh start: the example runs as its own process with its own PlayerPrefs file.
 public class StartTests
 {
 	const string Approved = "of_approval_screen=yes\n";

@@ -388,18 +388,18 @@ public class BattleSheepGUIClass : GUIClass {
 	}
 	
 	public static void UpdateDiff(int diff) {
-		GUIElementClass[] be = new GUIElementClass[3];
-			be[0] = GUIClass.GetGUIElementByMenuItem(MENU_ITEM.O_EASY, true);
-			be[1] = GUIClass.GetGUIElementByMenuItem(MENU_ITEM.O_MEDIUM, true);
-			be[2] = GUIClass.GetGUIElementByMenuItem(MENU_ITEM.O_HARD, true);
+		GUIElementClass[] diffButtons = new GUIElementClass[3];
+			diffButtons[0] = GUIClass.GetGUIElementByMenuItem(MENU_ITEM.O_EASY, true);
+			diffButtons[1] = GUIClass.GetGUIElementByMenuItem(MENU_ITEM.O_MEDIUM, true);
+			diffButtons[2] = GUIClass.GetGUIElementByMenuItem(MENU_ITEM.O_HARD, true);
 		
-		if(diff == (int)DIFF.EASY) be[0].guiTexture.texture = BattleSheepGUIObject().miaEasyTexture;
-		else be[0].guiTexture.texture = BattleSheepGUIObject().miiEasyTexture;
+		if(diff == (int)DIFF.EASY) diffButtons[0].guiTexture.texture = BattleSheepGUIObject().miaEasyTexture;
+		else diffButtons[0].guiTexture.texture = BattleSheepGUIObject().miiEasyTexture;
 		
-		if(diff == (int)DIFF.MEDIUM) be[1].guiTexture.texture = BattleSheepGUIObject().miaMediumTexture;
-		else be[1].guiTexture.texture = BattleSheepGUIObject().miiMediumTexture;
+		if(diff == (int)DIFF.MEDIUM) diffButtons[1].guiTexture.texture = BattleSheepGUIObject().miaMediumTexture;
+		else diffButtons[1].guiTexture.texture = BattleSheepGUIObject().miiMediumTexture;
 		
-		if(diff == (int)DIFF.HARD) be[2].guiTexture.texture = BattleSheepGUIObject().miaHardTexture;
-		else be[2].guiTexture.texture = BattleSheepGUIObject().miiHardTexture;
+		if(diff == (int)DIFF.HARD) diffButtons[2].guiTexture.texture = BattleSheepGUIObject().miaHardTexture;
+		else diffButtons[2].guiTexture.texture = BattleSheepGUIObject().miiHardTexture;
 	}
 }
