@@ -26,6 +26,7 @@ public class SheepClass : MonoBehaviour
 	private float sitDownTime;
 	private float standUpTime;
 	private float canThrowTime;
+	private bool isThrowing;
 	private bool armorFlag;
 	private float boostTime;
 	public GameObject sight;
@@ -157,8 +158,10 @@ public class SheepClass : MonoBehaviour
 	public virtual System.Collections.IEnumerator ThrowBomb()
 	{
 		_droppedInHand = false;
+		isThrowing = true;
 		anim.Throw();
 		yield return new WaitForSeconds(0.25f);
+		isThrowing = false;
 		if (takenBomb) {
 			takenBomb.StartThrowMove(velocity);
 			takenBomb.ownerSheep = this;
@@ -193,7 +196,7 @@ public class SheepClass : MonoBehaviour
 		}
 		changeDirDelay -= Time.deltaTime;
 		if (takenBomb) {
-			if (canThrowTime <= 0) {
+			if (canThrowTime <= 0 && !isThrowing) {
 				if (takenBomb.timeTo < CONST.minThrowTime || Random.value < CONST.throwDirectionProbability * Time.deltaTime) {
 					StartCoroutine_Auto(ThrowBomb());
 				}
@@ -214,7 +217,7 @@ public class SheepClass : MonoBehaviour
 			cameraTransform = Camera.main.transform;
 		if (fireButton.IsClick()) {
 			if (takenBomb) {
-				if (canThrowTime <= 0) {
+				if (canThrowTime <= 0 && !isThrowing) {
 					PlayerProgress.ThrowBomb();
 					StartCoroutine_Auto(ThrowBomb());
 				}
@@ -528,6 +531,7 @@ public class SheepClass : MonoBehaviour
 		if (gameObject.active) {
 			anim.Pause();
 			gameObject.active = false;
+			isThrowing = false;
 			GameObject shadow = transform.Find("shadow").gameObject;
 			shadow.active = false;
 			GameObject skin = transform.Find("sheep_skin").gameObject;

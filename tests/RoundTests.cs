@@ -18,11 +18,15 @@ public class RoundTests
 		return bomb;
 	}
 
-	// Holds the joystick dx to the right of its centre for half a second.
+	// Holds the joystick dx to the right of its centre for half a second; it is lit while held.
 	static void Joystick(float dx)
 	{
-		Vector3 centre = Element(MENU_ITEM.JOYSTICK).transform.position;
-		Do(System.FormattableString.Invariant($"touch {centre.x + dx} {centre.y}"), "wait 0.5", "release");
+		var joystick = (GUIJoystickClass)Element(MENU_ITEM.JOYSTICK);
+		Vector3 centre = joystick.transform.position;
+		Do(System.FormattableString.Invariant($"touch {centre.x + dx} {centre.y}"), "wait 0.5");
+		Assert.Equal(0.5f, joystick.gui.color.a);
+		Do("release", "wait 0.1");
+		Assert.Equal(0.35f, joystick.gui.color.a);
 	}
 
 	static void TakeAndThrow(SheepClass player)
@@ -141,8 +145,13 @@ public class RoundTests
 		BombClass bomb = BombBefore(taker, 14);
 		Do("wait 0.1");
 		Assert.Equal(bomb, taker.takenBomb);
-		for (int i = 0; i < 60 && bomb.ownerSheep != taker; i++) Do("wait 0.1");
+		for (int i = 0; i < 180 && taker.anim.hands.playing != "throw"; i++) Do("wait 0.0333");
+		bomb.timeTo = CONST.minThrowTime - 0.05f;
+		Do("wait 0.3");
 		Assert.Equal(taker, bomb.ownerSheep);
+		bomb.timeTo = 14;
+		Do("wait 0.4");
+		Assert.NotEqual("throw", taker.anim.hands.playing);	// the throw is played once
 
 		SheepClass catcher = Bots().First(b => !b.takenBomb && !b._bombThatCanTake);
 		catcher.transform.position = FreeSpot();

@@ -33,9 +33,11 @@ public class StartTests
 	[Fact]
 	public void StartShowsTheTutorialUntilADifficultyIsChosenThenTheRoundOfThatDifficulty()
 	{
-		string[] screens = Play.Screens(Play.Run(Approved, "wait 0.3", "tap 0.5 0.32", "show", "key escape",
+		string[] screens = Play.Screens(Play.Run(Approved, "wait 0.3", "tap 0.89 0.92", "tap 0.75 0.92", "key escape",
+			"tap 0.5 0.32", "tap 0.75 0.92", "show", "key escape",
 			"tap 0.52 0.09", "tap 0.75 0.28", "tap 0.08 0.11", "tap 0.5 0.32", "show", "wait 1.6", "show"));
 		Assert.Contains("guic_TUTORIAL", screens[0]);
+		Assert.Contains("tutorialPageTexture[1]", screens[0]);
 		Assert.Contains("guic_START_ROUND", screens[1]);
 		Assert.Equal(9, Count(screens[2], "/sheep_skin"));
 		Assert.Equal(17, Count(screens[2], "object GameLogic/barrier"));

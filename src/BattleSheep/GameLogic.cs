@@ -166,6 +166,7 @@ public class GameLogic : MonoBehaviour
 				break;
 			case GAME_STATE.TUTORIAL:
 				GUIClass.ActivateContainer(MENU_ITEM_CONTAINER.TUTORIAL);
+				currentTutorialPage = 0;
 				BattleSheepGUIClass.BattleSheepGUIObject().tutorialPage.guiTexture.texture = BattleSheepGUIClass.BattleSheepGUIObject().tutorialPageTexture[0];
 				break;
 			case GAME_STATE.CREDITS:

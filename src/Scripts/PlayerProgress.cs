@@ -105,6 +105,7 @@ using UnityEngine;
 			} else {
 				Console.AddMessage("Player LogIn");
 			}
+			PlayerPrefs.SetString(PLAYER_ID_KEY, userId);
 			StartSubmitHighScore();
 		}
 		

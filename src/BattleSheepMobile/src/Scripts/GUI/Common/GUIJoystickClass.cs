@@ -135,7 +135,7 @@ public class GUIJoystickClass : GUIElementClass
 
             if (lastFingerId == t.fingerId)
             {
-                if (gui.color.a < 0.2f)
+                if (gui.color.a < 0.5f)
                 {
                     Color color = gui.color;
                     color.a = 0.5f;
