@@ -293,7 +293,6 @@ public class GameLogic : MonoBehaviour
 	
 			case MENU_ITEM.TUTORIAL:
 				SetState(GAME_STATE.TUTORIAL);
-				currentTutorialPage = 0;
 				break;
 			case MENU_ITEM.TUTORIAL_NEXT:
 				tutorialPageTexture = BattleSheepGUIClass.BattleSheepGUIObject().tutorialPageTexture;
